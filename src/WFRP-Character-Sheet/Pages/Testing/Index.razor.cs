@@ -24,7 +24,7 @@ namespace WFRP_Character_Sheet.Pages.Testing
         protected override async Task OnInitializedAsync()
         {
             c = CharacterCreator
-                .CharacterBuilder()
+                .CharacterBuilder(null)
                 .RandomSpecies()
                 .RandomCareer()
                 .RandomCharacteristics()

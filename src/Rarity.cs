@@ -1,0 +1,7 @@
+namespace WFRP_Character_Sheet
+{
+    public enum Rarity
+    {
+        Common, Scarce, Rare
+    }
+}

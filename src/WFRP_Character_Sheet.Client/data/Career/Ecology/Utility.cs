@@ -1,0 +1,6 @@
+namespace WFRP_Character_Sheet
+{
+    public static class Utility
+    {
+    }
+}
