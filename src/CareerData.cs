@@ -17,7 +17,7 @@ public partial class Career
                 "Concoct;Craftsman(Apothecary);Etiquette(Scholars);Read/Write|Criminal;Dealmaker;Etiquette(Guilders);Pharmacist|Coolheaded;Master Tradesman(Apothecary);Resistance(Poison);Savant(Apothecary)|Acute Sense(Taste);Etiquette(Nobles);Savant(Medicine);Savvy",
                 "Book(Blank);Healing Draught;Leather Jerkin;Pestle & Mortar|||",
                 "Trade(Apothecary)"),
-        };
+        }.Concat(CareersB(parent)).ToList();
     }
 
     private static Career C(Character parent, Class clss, string names, string statuses, string characteristics, string skills, string talents, string trappings, string mainSkillName)
