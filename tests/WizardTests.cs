@@ -26,10 +26,10 @@ public class WizardTests : BunitContext
         Click("Random");
         Click("Confirm");
         Click("Roll");
-        var rolls = cut.FindAll("td[style*=pointer]");
-        var other = rolls.First(x => x.TextContent != rolls[0].TextContent);
-        rolls[0].Click();
-        other.Click();
+        var rolls = cut.FindAll("td[style*=pointer]").Select(x => x.TextContent).ToList();
+        int other = rolls.FindIndex(x => x != rolls[0]);
+        cut.FindAll("td[style*=pointer]")[0].Click();
+        cut.FindAll("td[style*=pointer]")[other].Click();
         Click("Confirm");
         cut.FindAll("input")[0].Change("5");
         Click("Confirm");
