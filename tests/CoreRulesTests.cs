@@ -1,17 +1,88 @@
-using WFRP_Character_Sheet;
+using Newtonsoft.Json;
 using Xunit;
 
 namespace WFRP_Character_Sheet.Tests;
 
 public class CoreRulesTests
 {
+    private static Character Created(int seed = 1) => CharacterCreator.CharacterBuilder("uid", seed)
+        .SelectSpecies("Human(Reiklander)").Career("Apothecary").RandomCharacteristics().RandomExtraPointsAllocation()
+        .RandomSkillAllocation().RandomSkillAllocation().RandomTalents().RandomRandomTalents().RandomSkillAllocation()
+        .RandomTalent().RandomCharacteristics().RandomWealth().RandomName().RandomAge().RandomHeight()
+        .RandomHairColor().RandomEyeColor().Create();
+
     [Fact]
-    public void EffectsApplyToPropertiesWhoseNameHoldsAllTheirWords()
+    public void NumberEffectsAddAndSettingKeepsThemOnTop()
     {
         var c = new Character("uid");
         c.AddEffectRange(new Effects { new Effect(true, false, "Fate", 2, "Human") });
         Assert.Equal(2, c.Fate);
         c.Fate += 1;
         Assert.Equal(3, c.Fate);
+    }
+
+    [Fact]
+    public void EffectsMatchByWordsReplaceOrAppendText()
+    {
+        var c = new Character("uid");
+        var perception = c.GetSkill("Perception", "");
+        c.AddEffectRange(new Effects {
+            new Effect(false, false, "Perception SpecialConditionsForBonusSL", "+0 SL on success\n", "Test"),
+            new Effect(true, true, "WoundsStrengthMultiplier", 0, "Small"),
+            new Effect(true, false, "WoundsStrengthMultiplier", 5, "Other"),
+            new Effect(false, false, "Perception Advancements", "text", "Ignored on numbers"),
+        });
+        Assert.Equal("+0 SL on success\n", perception.SpecialConditionsForBonusSL.Value);
+        Assert.Null(c.GetSkill("Charm", "").SpecialConditionsForBonusSL.Value);
+        Assert.Equal(5, c.WoundsStrengthMultiplier);
+        Assert.Equal(0, (int)perception.Advancements);
+        var damage = new Property<string>("Dagger 1 Melee Basic Damage", c, "+SB+2");
+        c.AddEffectRange(new Effects { new Effect(false, false, "Melee Damage", 1, "Talent"), new Effect(false, false, "Melee Damage", -2, "Flaw") });
+        Assert.Equal("+SB+2+1-2", damage.Value);
+    }
+
+    [Fact]
+    public void RemovingEffectsWorksOnCopiesAndChangesTheState()
+    {
+        var c = new Character("uid");
+        var effects = new Effects { new Effect(true, false, "HeadAP", 2, "Helmet") };
+        c.AddEffectRange(effects);
+        uint state = c.GetEffectID();
+        Assert.Equal(2, c.HeadAP);
+        c.RemoveEffects(JsonConvert.DeserializeObject<Effects>(JsonConvert.SerializeObject(effects)));
+        Assert.Equal(0, c.HeadAP);
+        Assert.NotEqual(state, c.GetEffectID());
+    }
+
+    [Fact]
+    public void EvaluateReadsTheCharacter()
+    {
+        var c = Created();
+        Assert.Equal(-5, new Evaluate("CanLearnSkill Trade(Apothecary) $ -5 $ 0").Calculate(c));
+        Assert.Equal(0, new Evaluate("CanLearnSkill Trade(Artist) $ -5 $ 0").Calculate(c));
+        Assert.Equal(2, new Evaluate("CareerLevelIs 1 $ 2 $ 0").Calculate(c));
+        Assert.Equal(0, new Evaluate("CareerLevelIs 2 $ 2 $ 0").Calculate(c));
+        Assert.Equal(c.GetCharacteristicBonus("T"), new Evaluate("Truth $ GetCharacteristicBonus T $ 0").Calculate(c));
+    }
+
+    [Fact]
+    public void CharacteristicAdvanceSpendsXpAtTheRulebookCost()
+    {
+        var c = Created();
+        var t = c.GetCharacteristic("T");
+        var ws = c.GetCharacteristic("WS");
+        Assert.False(ws.CanAdvance);
+        Assert.False(t.CanAdvance);
+        c.AddXP(1000);
+        int before = t.CurrentValue, advances = t.Advancements;
+        Assert.True(t.CanAdvance);
+        int expected = advances < 5 ? 25 : 30;
+        t.Advance();
+        Assert.Equal(before + 1, t.CurrentValue);
+        Assert.Equal(1000 - expected, c.XpCurrent);
+        while (t.Advancements < 5) t.ForceAdvance();
+        Assert.Equal(30, t.CostToAdvance);
+        ws.Advance();
+        Assert.Equal(0, (int)ws.Advancements);
     }
 }

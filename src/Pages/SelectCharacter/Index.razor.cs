@@ -113,6 +113,10 @@ namespace WFRP_Character_Sheet.Pages.SelectCharacter
             builder.AddAttribute(14, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, NewNewCharacter));
             builder.AddContent(16, "New");
             builder.CloseElement();
+            builder.OpenElement(17, "button");
+            builder.AddAttribute(17, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, FirebaseHandler.Logout));
+            builder.AddContent(17, "Log out");
+            builder.CloseElement();
             builder.CloseElement();
 
             builder.OpenElement(18, "div");

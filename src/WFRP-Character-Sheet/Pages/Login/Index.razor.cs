@@ -228,7 +228,7 @@ namespace WFRP_Character_Sheet.Pages.Login
             LoggedIn = true;
             System.Console.WriteLine("hello: " + uid);
             this.uid = uid;
-            this.NavigationManager.NavigateTo("SelectCharacter");
+            this.NavigationManager.NavigateTo("SelectCharacter/" + uid);
         }
         [JSInvokable]
         public void Logout()
