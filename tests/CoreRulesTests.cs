@@ -1,6 +1,9 @@
 using Newtonsoft.Json;
 using Xunit;
 
+// FirebaseHandler is static: tests that reach it must not run side by side.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace WFRP_Character_Sheet.Tests;
 
 public class CoreRulesTests
