@@ -215,7 +215,7 @@ public partial class Career : IAddable, ICharacterElement, IAdvanceable
             }
             string[] extraTalents = ExtraTalents.Value.Split('\n');
             List<Talent> l = new List<Talent>();
-            foreach (string talent in extraTalents)
+            foreach (string talent in extraTalents.Where(x => !string.IsNullOrWhiteSpace(x)))
             {
                 l.AddRange(Talent.Lookup(Parent, talent, ""));
             }

@@ -1,0 +1,71 @@
+using System.Reflection;
+using WFRP_Character_Sheet;
+using Xunit;
+
+namespace WFRP_Character_Sheet.Tests;
+
+public class CareerTests
+{
+    static readonly string[] ShortNames = { "WS", "BS", "S", "T", "I", "Ag", "Dex", "Int", "WP", "Fel" };
+
+    public static IEnumerable<object[]> SpeciesNames => Species.RandomSpeciesTable.Select(s => new object[] { s.Item2 });
+
+    public static IEnumerable<object[]> CareerNames => Species.RandomSpeciesTable
+        .SelectMany(s => ((string, int)[])typeof(Species).GetField("_AvailableCareers", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Species.Lookup(null, s.Item2)))
+        .Select(c => c.Item1).Distinct().Select(n => new object[] { n });
+
+    [Theory, MemberData(nameof(CareerNames))]
+    public void EveryCareerOfEverySpeciesResolvesAtAllFourLevels(string name)
+    {
+        var career = Career.Lookup(null, name);
+
+        Assert.Equal(name, career.MainName);
+        Assert.Equal(4, career.Names.Length);
+        Assert.Equal(4, career.Statuses.Length);
+        Assert.Equal(new[] { 3, 1, 1, 1 }, career.CharacteristicScheme.Select(l => l.Count));
+        Assert.All(career.CharacteristicScheme.SelectMany(l => l), c => Assert.Contains(c, ShortNames));
+        Assert.Equal(4, career.Skills.Count);
+        Assert.Equal(4, career.Talents.Count);
+        Assert.Equal(4, career.Trappings.Count);
+        Assert.All(career.Trappings.SelectMany(l => l), Assert.NotNull);
+        Assert.Contains(career.MainSkillName, career.Skills.SelectMany(l => l.SelectMany(g => g)).Select(s => s.ToString()));
+    }
+
+    [Theory, MemberData(nameof(SpeciesNames))]
+    public void RandomCharacterOfEachSpeciesHoldsItsCareersFirstLevelTrappings(string species)
+    {
+        // seed 85 rolls, for each species, a career whose level-1 trappings are not empty
+        var c = CharacterCreator.CharacterBuilder("uid", 85)
+            .SelectSpecies(species)
+            .RandomCareer()
+            .RandomCharacteristics()
+            .RandomExtraPointsAllocation()
+            .RandomSkillAllocation()
+            .RandomSkillAllocation()
+            .RandomTalents()
+            .RandomRandomTalents()
+            .RandomSkillAllocation()
+            .RandomTalent()
+            .RandomCharacteristics()
+            .RandomWealth()
+            .RandomName()
+            .RandomAge()
+            .RandomHeight()
+            .RandomHairColor()
+            .RandomEyeColor()
+            .AddXP(3000)
+            .Create();
+
+        Assert.Equal(species, c.Species.SpeciesName);
+        Assert.All(c.Career.Trappings[0], t => Assert.Contains(t.Name, c.Trappings.Select(x => x.Name)));
+    }
+
+    [Fact]
+    public void ExtraTalentsWrittenByTheFlagellantEffectSkipTheTrailingBlankLine()
+    {
+        var c = new Character("uid");
+        var career = Career.Lookup(c, "Wizard");
+        c.AddEffectRange(new Effects { new Effect(false, false, "ExtraTalents", "Frenzy\n", "Flagellant") });
+        Assert.Equal(new[] { "Frenzy" }, career.AvailableExtraTalents.Select(t => t.Name));
+    }
+}
