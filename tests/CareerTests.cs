@@ -8,14 +8,19 @@ public class CareerTests
 {
     static readonly string[] ShortNames = { "WS", "BS", "S", "T", "I", "Ag", "Dex", "Int", "WP", "Fel" };
 
-    public static IEnumerable<object[]> SpeciesNames => Species.RandomSpeciesTable.Select(s => new object[] { s.Item2 });
-
-    public static IEnumerable<object[]> CareerNames => Species.RandomSpeciesTable
+    static IEnumerable<string> CareerNames => Species.RandomSpeciesTable
         .SelectMany(s => ((string, int)[])typeof(Species).GetField("_AvailableCareers", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Species.Lookup(null, s.Item2)))
-        .Select(c => c.Item1).Distinct().Select(n => new object[] { n });
+        .Select(c => c.Item1).Distinct();
 
-    [Theory, MemberData(nameof(CareerNames))]
-    public void EveryCareerOfEverySpeciesResolvesAtAllFourLevels(string name)
+    [Fact]
+    public void EveryCareerOfEverySpeciesResolvesAtAllFourLevels()
+    {
+        Assert.Equal(64, CareerNames.Count());
+        foreach (var name in CareerNames)
+            CheckCareer(name);
+    }
+
+    static void CheckCareer(string name)
     {
         var career = Career.Lookup(null, name);
 
@@ -31,8 +36,14 @@ public class CareerTests
         Assert.Contains(career.MainSkillName, career.Skills.SelectMany(l => l.SelectMany(g => g)).Select(s => s.ToString()));
     }
 
-    [Theory, MemberData(nameof(SpeciesNames))]
-    public void RandomCharacterOfEachSpeciesHoldsItsCareersFirstLevelTrappings(string species)
+    [Fact]
+    public void RandomCharacterOfEachSpeciesHoldsItsCareersFirstLevelTrappings()
+    {
+        foreach (var (_, species) in Species.RandomSpeciesTable)
+            CheckRandomCharacter(species);
+    }
+
+    static void CheckRandomCharacter(string species)
     {
         // seed 85 rolls, for each species, a career whose level-1 trappings are not empty
         var c = CharacterCreator.CharacterBuilder("uid", 85)

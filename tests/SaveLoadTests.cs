@@ -10,11 +10,11 @@ public class SaveLoadTests : BunitContext
     [Fact]
     public async Task ACreatedCharacterComesBackWholeFromStorage()
     {
-        var c = CharacterCreator.CharacterBuilder("uid", 3).RandomSpecies().RandomCareer().RandomCharacteristics()
+        var c = CharacterCreator.CharacterBuilder("uid", 85).SelectSpecies("Human(Reiklander)").RandomCareer().RandomCharacteristics()
             .RandomExtraPointsAllocation().RandomSkillAllocation().RandomSkillAllocation().RandomTalents().RandomRandomTalents()
             .RandomSkillAllocation().RandomTalent().RandomCharacteristics().RandomWealth().RandomName().RandomAge()
             .RandomHeight().RandomHairColor().RandomEyeColor().AddXP(3000).Create();
-        c.Trappings[0].Equip();
+        c.Trappings.First(x => x.CanEquip).Equip();
         JSInterop.SetupVoid("firebaseSetDotNetHelper", _ => true).SetVoidResult();
         var push = JSInterop.Setup<string>("firebasePushNewCharacter", _ => true).SetResult("cid");
         await FirebaseHandler.Initialize(JSInterop.JSRuntime, DotNetObjectReference.Create(this));
