@@ -16,15 +16,6 @@ namespace WFRP_Character_Sheet.Pages.CharacterView
         [Parameter]
         public HoverContainer hc { get; set; }
 
-        public void equip() {
-            trapping.Equip();
-            stateHasChanged?.Invoke(); }
-        public void deEquip()
-        {
-            trapping.DeEquip();
-            stateHasChanged?.Invoke();
-        }
-
         public void expa(bool a) {
             trapping.Expanded = a;
             stateHasChanged?.Invoke();
