@@ -21,7 +21,7 @@ namespace WFRP_Character_Sheet.Pages.CharacterView
             ("Body", character.BodyAP, character.GetTrappingsAtLocation("Body")),
             ("Left Leg", character.LeftLegAP, character.GetTrappingsAtLocation("LeftLeg")),
             ("Right Leg", character.RightLegAP, character.GetTrappingsAtLocation("RightLeg")),
-            ("Shield", character.Shield, character.GetTrappingsAtLocation("Hand").Where(x => x.Qualities.Any(q => q.Name.StartsWith("Shield("))).ToList()),
+            ("Shield", character.Shield, character.GetTrappingsAtLocation("Hand").Where(x => x.EquipedEffects.Any(e => e.Affects == "Shield")).ToList()),
         };
     }
 }
