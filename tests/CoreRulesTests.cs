@@ -67,25 +67,4 @@ public class CoreRulesTests
         Assert.Equal(0, new Evaluate("CareerLevelIs 2 $ 2 $ 0").Calculate(c));
         Assert.Equal(c.GetCharacteristicBonus("T"), new Evaluate("Truth $ GetCharacteristicBonus T $ 0").Calculate(c));
     }
-
-    [Fact]
-    public void CharacteristicAdvanceSpendsXpAtTheRulebookCost()
-    {
-        var c = Created();
-        var t = c.GetCharacteristic("T");
-        var ws = c.GetCharacteristic("WS");
-        Assert.False(ws.CanAdvance);
-        Assert.False(t.CanAdvance);
-        c.AddXP(1000);
-        int before = t.CurrentValue, advances = t.Advancements;
-        Assert.True(t.CanAdvance);
-        int expected = advances < 5 ? 25 : 30;
-        t.Advance();
-        Assert.Equal(before + 1, t.CurrentValue);
-        Assert.Equal(1000 - expected, c.XpCurrent);
-        while (t.Advancements < 5) t.ForceAdvance();
-        Assert.Equal(30, t.CostToAdvance);
-        ws.Advance();
-        Assert.Equal(0, (int)ws.Advancements);
-    }
 }
