@@ -450,7 +450,7 @@ namespace WFRP_Character_Sheet
                 int roll = _rnd.Next(1, 101);
                 Talent[] tals = Talent.RandomTalent(_char, roll).Where(x => !_char.HasTalent(x.Name)).ToArray();
                 string tal = string.Join('#', tals.Select(x => x.Name));
-                if (talList.Contains(tal))
+                if (tals.Length == 0 || talList.Contains(tal))
                 {
                     i--;
                 }
@@ -552,7 +552,7 @@ namespace WFRP_Character_Sheet
             extraSkillList.ForEach(x => { matrix.ForEach(xx => { xx.Remove(x); }); });
 
             var list = new List<List<string>>();
-            list.AddRange(matrix);
+            list.AddRange(matrix.Where(x => x.Count > 0));
             list.AddRange(extraSkillList.Select(x => new List<string>() { x }));
 
             AvailableSkills = list.Select(x => x.ToArray()).ToArray();
