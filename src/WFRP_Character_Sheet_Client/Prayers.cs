@@ -83,11 +83,13 @@ namespace WFRP_Character_Sheet
         /// <summary>
         /// Contains the associated character
         /// </summary>
+        [JsonIgnore]
         public Character Parent { get; set; }
 
         /// <summary>
         /// Gets the cost of adding the prayer to the character
         /// </summary>
+        [JsonIgnore]
         public int CostToAddToCharacter
         {
             get { return this.Parent.ManifestedPrayers.Count * 100; }
@@ -96,6 +98,7 @@ namespace WFRP_Character_Sheet
         /// <summary>
         /// Gets a bool representing whether the prayer can be added to the character at this time
         /// </summary>
+        [JsonIgnore]
         public bool CanAddToCharacter
         {
             get

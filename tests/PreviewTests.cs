@@ -1,0 +1,158 @@
+using Bunit;
+using Newtonsoft.Json;
+using WFRP_Character_Sheet.Shared.Previews;
+using Xunit;
+
+namespace WFRP_Character_Sheet.Tests;
+
+public class PreviewTests : BunitContext
+{
+    readonly HoverContainer hc = new();
+
+    public PreviewTests() => JSInterop.Mode = JSRuntimeMode.Loose;
+
+    static Character NewCharacter() => CharacterCreator.CharacterBuilder("uid", 7)
+        .RandomSpecies().Career("Apothecary").RandomCharacteristics().RandomExtraPointsAllocation()
+        .RandomSkillAllocation().RandomSkillAllocation().RandomTalents().RandomRandomTalents()
+        .RandomSkillAllocation().RandomTalent().RandomCharacteristics().RandomWealth()
+        .RandomName().RandomAge().RandomHeight().RandomHairColor().RandomEyeColor()
+        .AddXP(3000).Create();
+
+    IRenderedComponent<PreviewComponent> Show(Character c, object element)
+    {
+        hc.ShowHover(element);
+        return Render<PreviewComponent>(p => p.Add(x => x.element, element).Add(x => x.character, c)
+            .Add(x => x.hc, hc).Add(x => x.stateHasChanged, () => { }));
+    }
+
+    /// <summary> Clicks the row named <paramref name="name"/> of a list and shows what it pushed. </summary>
+    void Open(IRenderedComponent<PreviewComponent> cut, string name)
+    {
+        cut.FindAll("div").Last(d => d.TextContent.Trim() == name).ParentElement!.Click();
+        cut.Render(p => p.Add(x => x.element, hc.Element));
+    }
+
+    static void Press(IRenderedComponent<PreviewComponent> cut, string label) =>
+        cut.FindAll("button").Single(b => b.TextContent == label).Click();
+
+    [Fact]
+    public void AdvancingASkillFromItsPreviewSpendsXpAndRaisesIt()
+    {
+        var c = NewCharacter();
+        var sk = c.Skills.First(s => s.CanAdvance);
+        var (xp, cost, value) = (c.XpCurrent, sk.CostToAdvance, sk.CurrentValue);
+
+        Press(Show(c, sk), "Advance");
+
+        Assert.Equal(xp - cost, c.XpCurrent);
+        Assert.Equal(value + 1, sk.CurrentValue);
+    }
+
+    [Fact]
+    public void ASkillAdvancesOnlyInTheCareerAndWithEnoughXp()
+    {
+        var c = NewCharacter();
+        Assert.False(c.Skills.First(s => !c.Career.SkillIsAvailable(s.Name, s.Specialisation)).CanAdvance);
+        var sk = c.Skills.First(s => c.Career.SkillIsAvailable(s.Name, s.Specialisation));
+        Assert.True(sk.CanAdvance);
+        c.SpendXP(c.XpCurrent - sk.CostToAdvance + 1);
+        Assert.False(sk.CanAdvance);
+    }
+
+    [Fact]
+    public void LearningATalentFromTheAddTalentsList()
+    {
+        var c = NewCharacter();
+        var tl = c.Career.UnlearnedAvailableTalents.First(t => t.CanAddToCharacter);
+        var (xp, cost) = (c.XpCurrent, tl.CostToAddToCharacter);
+
+        var cut = Show(c, new PreviewAddTalentsDummy());
+        Open(cut, tl.Name);
+        Press(cut, "Learn");
+
+        Assert.True(c.HasTalent(tl.Name));
+        Assert.Equal(xp - cost, c.XpCurrent);
+    }
+
+    [Fact]
+    public void BuyingFromTheShopLowersMoney()
+    {
+        var c = NewCharacter();
+        var trap = Trapping.GetAllMiscLocal(c).First(t => t.CopperCost > 0 && t.CanAddToCharacter);
+        var money = c.Money;
+
+        var cut = Show(c, new PreviewShopDummy());
+        Open(cut, trap.Name);
+        Press(cut, "Buy");
+
+        Assert.Equal(money - trap.CopperCost, c.Money);
+        Assert.Contains(c.Trappings, t => t.Name == trap.Name);
+    }
+
+    [Fact]
+    public void MemorizingASpellFromTheMemorizeableList()
+    {
+        var c = NewCharacter();
+        Talent.Lookup(c, "Arcane Magic(Hysh)")[0].ForceAddToCharacter();
+        var sp = c.AvailableMemorizeableSpells.First();
+        var (xp, cost) = (c.XpCurrent, sp.CostToAddToCharacter);
+
+        var cut = Show(c, new PreviewMemorizeableSpellsDummy());
+        Open(cut, sp.ToString());
+        Press(cut, "Memorize");
+
+        Assert.Contains(c.MemorizedSpells, s => s.Name == sp.Name && s.Lore == sp.Lore);
+        Assert.Equal(xp - cost, c.XpCurrent);
+    }
+
+    [Fact]
+    public void ManifestingAPrayerFromTheManifestableList()
+    {
+        var c = NewCharacter();
+        Talent.Lookup(c, "Invoke(Sigmar)")[0].ForceAddToCharacter();
+        c.AvailableManifestablePrayers.First().ForceAddToCharacter();
+        var pr = c.AvailableManifestablePrayers.First();
+        var xp = c.XpCurrent;
+
+        var cut = Show(c, new PreviewManifestablePrayersDummy());
+        Open(cut, pr.Name);
+        cut.Find(".addToCharacter-button").Click();
+
+        Assert.Contains(c.ManifestedPrayers, p => p.Name == pr.Name);
+        Assert.Equal(xp - 100, c.XpCurrent);
+    }
+
+    [Fact]
+    public void ACharacterWithTwoManifestedPrayersSavesAndLoads()
+    {
+        var c = NewCharacter();
+        Talent.Lookup(c, "Invoke(Sigmar)")[0].ForceAddToCharacter();
+        c.AvailableManifestablePrayers.Take(2).ToList().ForEach(p => p.ForceAddToCharacter());
+
+        var loaded = JsonConvert.DeserializeObject<Character>(JsonConvert.SerializeObject(c));
+
+        Assert.Equal(2, loaded!.ManifestedPrayers.Count);
+    }
+
+    [Fact]
+    public void ACareerOfNoCharacterPreviewsWithoutAdvanceOrTake()
+    {
+        var cut = Show(null!, Career.Lookup(null!, "Apothecary"));
+
+        Assert.Contains("Apothecary", cut.Markup);
+        Assert.Empty(cut.FindAll(".advance-button, .addToCharacter-button"));
+    }
+
+    [Fact]
+    public void TheNotesPreviewEditsTheCharacter()
+    {
+        var c = NewCharacter();
+        var cut = Show(c, new PreviewNotesDummy());
+
+        cut.Find("input").Change("Greta");
+        cut.FindAll("textarea").Last().Change("Owes Hans 3s");
+
+        Assert.Equal("Greta", c.Name);
+        Assert.Equal("Owes Hans 3s", c.Notes);
+    }
+}
