@@ -135,12 +135,17 @@ public class PreviewTests : BunitContext
     }
 
     [Fact]
-    public void ACareerOfNoCharacterPreviewsWithoutAdvanceOrTake()
+    public void TheWizardsCareersPreviewWithoutAdvanceOrTake()
     {
-        var cut = Show(null!, Career.Lookup(null!, "Apothecary"));
+        CharacterCreator.CharacterBuilder("uid", 7).RandomSpecies().GetCareerTable(out var table);
+        var career = table[0].Item1;
 
-        Assert.Contains("Apothecary", cut.Markup);
-        Assert.Empty(cut.FindAll(".advance-button, .addToCharacter-button"));
+        foreach (var shown in new[] { career, Career.Lookup(null!, career.MainName) })
+        {
+            var cut = Show(null!, shown);
+            Assert.Equal(career.CurrentName, cut.Find("h1").TextContent);
+            Assert.Empty(cut.FindAll(".advance-button, .addToCharacter-button"));
+        }
     }
 
     [Fact]
