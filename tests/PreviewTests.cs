@@ -12,7 +12,7 @@ public class PreviewTests : BunitContext
     public PreviewTests() => JSInterop.Mode = JSRuntimeMode.Loose;
 
     static Character NewCharacter() => CharacterCreator.CharacterBuilder("uid", 7)
-        .RandomSpecies().Career("Apothecary").RandomCharacteristics().RandomExtraPointsAllocation()
+        .RandomSpecies().RandomCareer().RandomCharacteristics().RandomExtraPointsAllocation()
         .RandomSkillAllocation().RandomSkillAllocation().RandomTalents().RandomRandomTalents()
         .RandomSkillAllocation().RandomTalent().RandomCharacteristics().RandomWealth()
         .RandomName().RandomAge().RandomHeight().RandomHairColor().RandomEyeColor()
