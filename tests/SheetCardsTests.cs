@@ -105,3 +105,27 @@ public class SheetCardsTests
         Assert.Equal((4, 2, 3, 1), (c.Fate, c.Fortune, c.Resilience, c.Resolve));
     }
 }
+
+public class SheetPageTests : BunitContext
+{
+    [Fact]
+    public void TheSheetLoadsTheStoredCharacterAndShowsEveryCard()
+    {
+        var c = CharacterCreator.CharacterBuilder("uid", 85).SelectSpecies("Human(Reiklander)").RandomCareer().RandomCharacteristics()
+            .RandomExtraPointsAllocation().RandomSkillAllocation().RandomSkillAllocation().RandomTalents().RandomRandomTalents()
+            .RandomSkillAllocation().RandomTalent().RandomCharacteristics().RandomWealth().RandomName().RandomAge()
+            .RandomHeight().RandomHairColor().RandomEyeColor().Create();
+        Talent.Lookup(c, "Arcane Magic(Azyr)")[0].ForceAddToCharacter();
+        Talent.Lookup(c, "Invoke(Sigmar)")[0].ForceAddToCharacter();
+        c.AddXP(3000);
+        JSInterop.SetupVoid("firebaseSetDotNetHelper", _ => true).SetVoidResult();
+        JSInterop.Setup<string>("firebaseGetCharacter", "cid").SetResult(Newtonsoft.Json.JsonConvert.SerializeObject(c));
+
+        var page = Render<Pages.CharacterView.Index>(p => p.Add(x => x.uid, "uid").Add(x => x.CharacterId, "cid"));
+
+        page.WaitForAssertion(() => Assert.Contains(c.FullName, page.Markup));
+        Assert.Equal(new[] { "Weapons", "Armour", "Skills", "Trappings", "Armour Points", "Talents", "Spells", "Prayers" },
+            page.FindAll("h3").Select(x => x.TextContent.Trim()).Where(x => x != "").ToArray());
+        Assert.Contains(page.FindAll("th, b"), x => x.TextContent == "WS");
+    }
+}
