@@ -508,6 +508,7 @@ public partial class Career : IAddable, ICharacterElement, IAdvanceable
         {
             return;
         }
+        Parent.SpendXP(CostToAddToCharacter);
         ForceAddToCharacter();
     }
     public void ForceAddToCharacter()

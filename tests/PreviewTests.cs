@@ -1,5 +1,4 @@
 using Bunit;
-using Newtonsoft.Json;
 using WFRP_Character_Sheet.Shared.Previews;
 using Xunit;
 
@@ -57,6 +56,35 @@ public class PreviewTests : BunitContext
         Assert.True(sk.CanAdvance);
         c.SpendXP(c.XpCurrent - sk.CostToAdvance + 1);
         Assert.False(sk.CanAdvance);
+    }
+
+    [Fact]
+    public void LearningASkillFromTheAddSkillsListSpendsXp()
+    {
+        var c = NewCharacter();
+        Career.Lookup(c, c.Career.MainName == "Soldier" ? "Guard" : "Soldier").ForceAddToCharacter();
+        var sk = c.Career.UnlearnedAvailableSkills.First(s => s.CanAddToCharacter);
+        var (xp, cost) = (c.XpCurrent, sk.CostToAddToCharacter);
+
+        var cut = Show(c, new PreviewAddSkillsDummy());
+        Open(cut, sk.ToString());
+        Press(cut, "Learn");
+
+        Assert.True(c.HasSkill(sk.Name, sk.Specialisation));
+        Assert.Equal(xp - cost, c.XpCurrent);
+    }
+
+    [Fact]
+    public void TakingANewCareerFromItsPreviewCostsXp()
+    {
+        var c = NewCharacter();
+        var career = Career.Lookup(c, c.Career.MainName == "Soldier" ? "Guard" : "Soldier");
+        var (xp, cost) = (c.XpCurrent, career.CostToAddToCharacter);
+
+        Show(c, career).Find(".addToCharacter-button").Click();
+
+        Assert.Equal(career.MainName, c.Career.MainName);
+        Assert.Equal(xp - cost, c.XpCurrent);
     }
 
     [Fact]
@@ -120,18 +148,6 @@ public class PreviewTests : BunitContext
 
         Assert.Contains(c.ManifestedPrayers, p => p.Name == pr.Name);
         Assert.Equal(xp - 100, c.XpCurrent);
-    }
-
-    [Fact]
-    public void ACharacterWithTwoManifestedPrayersSavesAndLoads()
-    {
-        var c = NewCharacter();
-        Talent.Lookup(c, "Invoke(Sigmar)")[0].ForceAddToCharacter();
-        c.AvailableManifestablePrayers.Take(2).ToList().ForEach(p => p.ForceAddToCharacter());
-
-        var loaded = JsonConvert.DeserializeObject<Character>(JsonConvert.SerializeObject(c));
-
-        Assert.Equal(2, loaded!.ManifestedPrayers.Count);
     }
 
     [Fact]

@@ -15,6 +15,10 @@ public class SaveLoadTests : BunitContext
             .RandomSkillAllocation().RandomTalent().RandomCharacteristics().RandomWealth().RandomName().RandomAge()
             .RandomHeight().RandomHairColor().RandomEyeColor().AddXP(3000).Create();
         c.Trappings.First(x => x.CanEquip).Equip();
+        Talent.Lookup(c, "Invoke(Sigmar)")[0].ForceAddToCharacter();
+        c.AvailableManifestablePrayers.Take(2).ToList().ForEach(p => p.ForceAddToCharacter());
+        Talent.Lookup(c, "Arcane Magic(Hysh)")[0].ForceAddToCharacter();
+        c.AvailableMemorizeableSpells[0].ForceAddToCharacter();
         JSInterop.SetupVoid("firebaseSetDotNetHelper", _ => true).SetVoidResult();
         var push = JSInterop.Setup<string>("firebasePushNewCharacter", _ => true).SetResult("cid");
         await FirebaseHandler.Initialize(JSInterop.JSRuntime, DotNetObjectReference.Create(this));

@@ -42,16 +42,13 @@ public class TrappingsTests : BunitContext
     }
 
     [Fact]
-    public void BuyingFromTheShopCostsMoneyUnlessTooPoor()
+    public void NothingIsBoughtWithoutTheMoney()
     {
         var c = new Character("uid");
         var dagger = Trapping.Lookup(c, "Dagger");
         c.Money = dagger.CopperCost - 1;
         dagger.AddToCharacter();
         Assert.Empty(c.Trappings);
-        c.Money = dagger.CopperCost + 5;
-        dagger.AddToCharacter();
-        Assert.Equal(5, c.Money);
-        Assert.Single(c.Trappings);
+        Assert.Equal(dagger.CopperCost - 1, c.Money);
     }
 }

@@ -202,6 +202,7 @@ public class Skill : IAddable, ICharacterElement, IAdvanceable
     {
         if (!CanAddToCharacter) return; // redundant but safe
 
+        Parent.SpendXP(CostToAddToCharacter);
         ForceAddToCharacter();
     }
 
