@@ -176,4 +176,12 @@ public class PreviewTests : BunitContext
         Assert.Equal("Greta", c.Name);
         Assert.Equal("Owes Hans 3s", c.Notes);
     }
+
+    [Fact]
+    public void TheSpeciesPreviewShowsEachCareersRollRange()
+    {
+        var rows = Show(null!, Species.Lookup(null, "Human(Reiklander)")).FindAll("tr").Select(r => r.TextContent.Split().First() + " " + r.TextContent.Trim().Split('\n').Last().Trim()).ToList();
+        Assert.Contains("1-1 Apothecary", rows);
+        Assert.Contains("4-5 Nun", rows);
+    }
 }

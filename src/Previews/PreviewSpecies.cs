@@ -38,10 +38,9 @@ namespace WFRP_Character_Sheet.Shared.Previews
                 int min = 1;
                 foreach (var (career, range) in sp.AvailableCareers)
                 {
-                    min += range;
                     content.OpenElement(13, "tr");
                     content.OpenElement(14, "td");
-                    content.AddContent(15, min - range);
+                    content.AddContent(15, min);
                     content.AddContent(16, "-");
                     content.AddContent(17, range);
                     content.CloseElement();
@@ -51,6 +50,7 @@ namespace WFRP_Character_Sheet.Shared.Previews
                     content.AddContent(21, career.MainName);
                     content.CloseElement();
                     content.CloseElement();
+                    min = range + 1;
                 }
                 content.CloseElement();
             }));
