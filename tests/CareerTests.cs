@@ -46,26 +46,7 @@ public class CareerTests
     static void CheckRandomCharacter(string species)
     {
         // seed 85 rolls, for each species, a career whose level-1 trappings are not empty
-        var c = CharacterCreator.CharacterBuilder("uid", 85)
-            .SelectSpecies(species)
-            .RandomCareer()
-            .RandomCharacteristics()
-            .RandomExtraPointsAllocation()
-            .RandomSkillAllocation()
-            .RandomSkillAllocation()
-            .RandomTalents()
-            .RandomRandomTalents()
-            .RandomSkillAllocation()
-            .RandomTalent()
-            .RandomCharacteristics()
-            .RandomWealth()
-            .RandomName()
-            .RandomAge()
-            .RandomHeight()
-            .RandomHairColor()
-            .RandomEyeColor()
-            .AddXP(3000)
-            .Create();
+        var c = Characters.Create(85, species, xp: 3000);
 
         Assert.Equal(species, c.Species.SpeciesName);
         Assert.All(c.Career.Trappings[0], t => Assert.Contains(t.Name, c.Trappings.Select(x => x.Name)));

@@ -8,12 +8,6 @@ namespace WFRP_Character_Sheet.Tests;
 
 public class CoreRulesTests
 {
-    private static Character Created(int seed = 1) => CharacterCreator.CharacterBuilder("uid", seed)
-        .SelectSpecies("Human(Reiklander)").Career("Apothecary").RandomCharacteristics().RandomExtraPointsAllocation()
-        .RandomSkillAllocation().RandomSkillAllocation().RandomTalents().RandomRandomTalents().RandomSkillAllocation()
-        .RandomTalent().RandomCharacteristics().RandomWealth().RandomName().RandomAge().RandomHeight()
-        .RandomHairColor().RandomEyeColor().Create();
-
     [Fact]
     public void NumberEffectsAddAndSettingKeepsThemOnTop()
     {
@@ -60,7 +54,7 @@ public class CoreRulesTests
     [Fact]
     public void EvaluateReadsTheCharacter()
     {
-        var c = Created();
+        var c = Characters.Create(1, "Human(Reiklander)", "Apothecary");
         Assert.Equal(-5, new Evaluate("CanLearnSkill Trade(Apothecary) $ -5 $ 0").Calculate(c));
         Assert.Equal(0, new Evaluate("CanLearnSkill Trade(Artist) $ -5 $ 0").Calculate(c));
         Assert.Equal(2, new Evaluate("CareerLevelIs 1 $ 2 $ 0").Calculate(c));

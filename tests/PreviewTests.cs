@@ -10,12 +10,7 @@ public class PreviewTests : BunitContext
 
     public PreviewTests() => JSInterop.Mode = JSRuntimeMode.Loose;
 
-    static Character NewCharacter() => CharacterCreator.CharacterBuilder("uid", 7)
-        .RandomSpecies().RandomCareer().RandomCharacteristics().RandomExtraPointsAllocation()
-        .RandomSkillAllocation().RandomSkillAllocation().RandomTalents().RandomRandomTalents()
-        .RandomSkillAllocation().RandomTalent().RandomCharacteristics().RandomWealth()
-        .RandomName().RandomAge().RandomHeight().RandomHairColor().RandomEyeColor()
-        .AddXP(3000).Create();
+    static Character NewCharacter() => Characters.Create(7, xp: 3000);
 
     IRenderedComponent<PreviewComponent> Show(Character c, object element)
     {

@@ -10,10 +10,7 @@ public class SaveLoadTests : BunitContext
     [Fact]
     public async Task ACreatedCharacterComesBackWholeFromStorage()
     {
-        var c = CharacterCreator.CharacterBuilder("uid", 85).SelectSpecies("Human(Reiklander)").RandomCareer().RandomCharacteristics()
-            .RandomExtraPointsAllocation().RandomSkillAllocation().RandomSkillAllocation().RandomTalents().RandomRandomTalents()
-            .RandomSkillAllocation().RandomTalent().RandomCharacteristics().RandomWealth().RandomName().RandomAge()
-            .RandomHeight().RandomHairColor().RandomEyeColor().AddXP(3000).Create();
+        var c = Characters.Create(85, "Human(Reiklander)", xp: 3000);
         c.Trappings.First(x => x.CanEquip).Equip();
         Talent.Lookup(c, "Invoke(Sigmar)")[0].ForceAddToCharacter();
         c.AvailableManifestablePrayers.Take(2).ToList().ForEach(p => p.ForceAddToCharacter());

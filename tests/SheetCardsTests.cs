@@ -6,11 +6,7 @@ namespace WFRP_Character_Sheet.Tests;
 
 public class SheetCardsTests
 {
-    static Character NewApothecary() =>
-        CharacterCreator.CharacterBuilder("uid", 1).SelectSpecies("Human(Reiklander)").Career("Apothecary")
-            .RandomCharacteristics().RandomExtraPointsAllocation().RandomSkillAllocation().RandomSkillAllocation()
-            .RandomTalents().RandomRandomTalents().RandomSkillAllocation().RandomTalent().RandomCharacteristics()
-            .RandomWealth().RandomName().RandomAge().RandomHeight().RandomHairColor().RandomEyeColor().AddXP(1000).Create();
+    static Character NewApothecary() => Characters.Create(1, "Human(Reiklander)", "Apothecary", 1000);
 
     static IRenderedComponent<Trappings> TrappingsCard(BunitContext ctx, Character c) =>
         ctx.Render<Trappings>(p => p.Add(x => x.character, c).Add(x => x.hc, new HoverContainer()));
@@ -111,10 +107,7 @@ public class SheetPageTests : BunitContext
     [Fact]
     public void TheSheetLoadsTheStoredCharacterAndShowsEveryCard()
     {
-        var c = CharacterCreator.CharacterBuilder("uid", 85).SelectSpecies("Human(Reiklander)").RandomCareer().RandomCharacteristics()
-            .RandomExtraPointsAllocation().RandomSkillAllocation().RandomSkillAllocation().RandomTalents().RandomRandomTalents()
-            .RandomSkillAllocation().RandomTalent().RandomCharacteristics().RandomWealth().RandomName().RandomAge()
-            .RandomHeight().RandomHairColor().RandomEyeColor().Create();
+        var c = Characters.Create(85, "Human(Reiklander)");
         Talent.Lookup(c, "Arcane Magic(Azyr)")[0].ForceAddToCharacter();
         Talent.Lookup(c, "Invoke(Sigmar)")[0].ForceAddToCharacter();
         c.AddXP(3000);
