@@ -3,8 +3,6 @@ namespace WFRP_Character_Sheet;
 /// <summary> Something that belongs to a character. </summary>
 public interface ICharacterElement
 {
-    Character Parent { get; set; }
-    void AddParent(Character parent);
 }
 
 /// <summary> Something a character can gain, for its cost. </summary>
@@ -13,7 +11,6 @@ public interface IAddable
     int CostToAddToCharacter { get; }
     bool CanAddToCharacter { get; }
     void AddToCharacter();
-    void ForceAddToCharacter();
 }
 
 /// <summary> Something a character can advance, for its cost. </summary>
@@ -22,11 +19,9 @@ public interface IAdvanceable
     int CostToAdvance { get; }
     bool CanAdvance { get; }
     void Advance();
-    void ForceAdvance();
 }
 
 /// <summary> Something a character can lose. </summary>
 public interface IRemovable
 {
-    void RemoveFromCharacter();
 }

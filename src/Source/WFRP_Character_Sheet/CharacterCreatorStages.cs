@@ -8,11 +8,6 @@ namespace WFRP_Character_Sheet
         ISelectCareerStage RandomSpecies(out string RolledSpecies);
         ISelectCareerStage RandomSpecies();
         ISelectCareerStage SelectSpecies(string speciesName);
-        ISelectCareerStage Human();
-        ISelectCareerStage Dwarf();
-        ISelectCareerStage HighElf();
-        ISelectCareerStage WoodElf();
-        ISelectCareerStage Halfling();
     }
 
     public interface ISelectCareerStage
@@ -130,7 +125,6 @@ namespace WFRP_Character_Sheet
     public interface IFinalStage
     {
         IFinalStage AddXP(int XP);
-        IFinalStage GoToFinal();
         Character Create();
     }
 }
