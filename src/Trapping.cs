@@ -90,7 +90,7 @@ namespace WFRP_Character_Sheet
         [Newtonsoft.Json.JsonProperty]
         int _CopperCost { get; set; }
         [Newtonsoft.Json.JsonIgnore]
-        public int CopperCost { get => (int)Math.Round(_CopperCost * Qualities.Aggregate(1.0, (acc, i) => i.CostMultiplier * acc)); set => _CopperCost = value; }
+        public int CopperCost { get => (int)Math.Round(_CopperCost * Qualities.Where(x => x.CostMultiplier != 0).Aggregate(1.0, (acc, i) => i.CostMultiplier * acc)); set => _CopperCost = value; }
         public static string CostString(int copperCost)
         {
             var goldCost = copperCost / 240;

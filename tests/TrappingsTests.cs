@@ -42,7 +42,7 @@ public class TrappingsTests : BunitContext
     }
 
     [Fact]
-    public void NothingIsBoughtWithoutTheMoney()
+    public void WeaponsKeepTheirPriceAndNeedTheMoney()
     {
         var c = new Character("uid");
         var dagger = Trapping.Lookup(c, "Dagger");
@@ -50,5 +50,6 @@ public class TrappingsTests : BunitContext
         dagger.AddToCharacter();
         Assert.Empty(c.Trappings);
         Assert.Equal(dagger.CopperCost - 1, c.Money);
+        Assert.Equal(96, Trapping.Lookup(c, "Knife").CopperCost);
     }
 }
