@@ -195,7 +195,10 @@
     };
 
     window.firebaseRemoveEffect = function (id, effectId) {
-        patch(id, c => { c.Effects = list(c, 'Effects').filter(e => !e || e.Id !== effectId); });
+        patch(id, c => {
+            const effects = list(c, 'Effects'), i = effects.findIndex(e => e && e.Id === effectId);
+            if (i >= 0) effects.splice(i, 1);
+        });
     };
 
     window.firebaseAddTrapping = append('Trappings');
