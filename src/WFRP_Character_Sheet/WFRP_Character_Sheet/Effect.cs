@@ -26,11 +26,10 @@ namespace WFRP_Character_Sheet
             Evaluate = evaluate;
         }
 
-        public bool AppliesTo(string propertyName)
+        public bool AppliesTo(string[] propertyWords)
         {
-            if (string.IsNullOrWhiteSpace(Affects) || propertyName == null) return false;
-            var words = propertyName.Split(' ');
-            return Affects.Split(' ', StringSplitOptions.RemoveEmptyEntries).All(words.Contains);
+            if (string.IsNullOrWhiteSpace(Affects)) return false;
+            return Affects.Split(' ', StringSplitOptions.RemoveEmptyEntries).All(propertyWords.Contains);
         }
     }
 }

@@ -23,9 +23,10 @@ namespace WFRP_Character_Sheet
 
         public T AddModifiers<T>(string name, T val, Character character)
         {
-            if (val is bool) return val;
+            if (val is bool || name == null) return val;
+            var words = name.Split(' ');
             object res = val;
-            foreach (var effect in this.Where(x => x.AppliesTo(name)).ToList())
+            foreach (var effect in this.Where(x => x.AppliesTo(words)))
             {
                 object mod = effect.Evaluate != null ? effect.Evaluate.Calculate(character) : effect.Modifier;
                 if (mod == null) continue;
