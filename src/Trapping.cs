@@ -542,6 +542,7 @@ namespace WFRP_Character_Sheet
 
             Parent.Trappings.Remove(this);
             decrementTrappingIndexes(ContainedIn, IndexInContainer);
+            Parent.PushListFirebaseChanges("Trappings", Parent.Trappings);
         }
     }
 }

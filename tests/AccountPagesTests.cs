@@ -1,9 +1,12 @@
 using Bunit;
 using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.DependencyInjection;
+using Microsoft.JSInterop;
+using Newtonsoft.Json;
 using Xunit;
 using Login = WFRP_Character_Sheet.Pages.Login.Index;
 using Register = WFRP_Character_Sheet.Pages.Register.Index;
+using SelectCharacter = WFRP_Character_Sheet.Pages.SelectCharacter.Index;
 
 namespace WFRP_Character_Sheet.Tests;
 
@@ -68,5 +71,38 @@ public class AccountPagesTests : BunitContext
         Assert.Single(JSInterop.Invocations["firebaseEmailSignup"]);
         var nav = Services.GetRequiredService<NavigationManager>();
         page.WaitForAssertion(() => Assert.EndsWith("/SelectCharacter/u2", nav.Uri), TimeSpan.FromSeconds(3));
+    }
+
+    private IRenderedComponent<SelectCharacter> CharacterList()
+    {
+        JSInterop.Setup<string>("firebaseGetUid").SetResult("u1");
+        JSInterop.Setup<string[][]>("firebaseGetCharacterPreviews").SetResult(new[] { new[] { "c1", "Anna" } });
+        return Render<SelectCharacter>(p => p.Add(x => x.uid, "u1"));
+    }
+
+    [Fact]
+    public async Task LogOutSignsOutAndGoesToLogin()
+    {
+        JSInterop.SetupVoid("firebaseLogout").SetVoidResult();
+        var page = CharacterList();
+        page.FindAll("button").Single(b => b.TextContent == "Log out").Click();
+        Assert.Single(JSInterop.Invocations["firebaseLogout"]);
+        // the sign-out is answered through the helper the page handed to firebaseSetDotNetHelper
+        var helper = (DotNetObjectReference<SelectCharacter>)JSInterop.Invocations["firebaseSetDotNetHelper"].Single().Arguments[0];
+        await page.InvokeAsync(helper.Value.Logout);
+        Assert.Equal("http://localhost/Login", Services.GetRequiredService<NavigationManager>().Uri);
+    }
+
+    [Fact]
+    public void TheNewCharacterCardSavesARandomCharacterAndShowsItsCard()
+    {
+        JSInterop.Setup<string>("firebasePushNewCharacter", _ => true).SetResult("c2");
+        var page = CharacterList();
+        Assert.Contains("Anna", page.Markup);
+        page.FindAll(".character-card").Last().Click();
+        page.WaitForAssertion(() => Assert.Single(JSInterop.Invocations["firebasePushNewCharacter"]), TimeSpan.FromSeconds(10));
+        var saved = JsonConvert.DeserializeObject<Character>((string)JSInterop.Invocations["firebasePushNewCharacter"][0].Arguments[0]);
+        page.WaitForAssertion(() => Assert.Equal(3, page.FindAll(".character-card").Count));
+        Assert.Contains(saved.FullName, page.FindAll(".character-card h1")[1].TextContent);
     }
 }

@@ -83,6 +83,26 @@ public class PreviewTests : BunitContext
     }
 
     [Fact]
+    public void AFinishedCareerLevelAdvancesFromItsPreview()
+    {
+        var c = NewCharacter();
+        var career = c.Career;
+        career.AvailableCharacteristic.ForEach(s => c.GetCharacteristic(s).Advancements.Value = 5);
+        foreach (var sk in career.AvailableSkills.Take(8))
+        {
+            if (!c.HasSkill(sk.Name, sk.Specialisation)) sk.ForceAddToCharacter();
+            c.Skills.First(x => x.Name == sk.Name && x.Specialisation == sk.Specialisation).Advancements.Value = 5;
+        }
+        Assert.Contains(c.Talents, t => career.TalentIsAvailable(t.Name));
+        var xp = c.XpCurrent;
+
+        Show(c, career).Find(".advance-button").Click();
+
+        Assert.Equal(xp - 100, c.XpCurrent);
+        Assert.Equal(career.Names[1], c.Career.CurrentName);
+    }
+
+    [Fact]
     public void LearningATalentFromTheAddTalentsList()
     {
         var c = NewCharacter();

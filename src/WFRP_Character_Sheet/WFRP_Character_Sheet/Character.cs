@@ -277,7 +277,7 @@ namespace WFRP_Character_Sheet
 		{
         }
 
-        private void PushListFirebaseChanges<T>(string fieldName, List<T> arr)
+        public void PushListFirebaseChanges<T>(string fieldName, List<T> arr)
         {
 			FirebaseHandler.UpdateField(Id, $"{{\"{fieldName}\":<FirebaseReplace>}}", arr);
         }
