@@ -537,7 +537,7 @@ namespace WFRP_Character_Sheet
                 DeEquip();
 
             if (IsContainer)
-                foreach (var item in Parent.TrappingsInContainer(Id))
+                foreach (var item in Parent.TrappingsInContainer(Id).ToList())
                     item.RemoveFromCharacter();
 
             Parent.Trappings.Remove(this);

@@ -56,21 +56,33 @@ public class SaveLoadTests : BunitContext
         c.MoveTrapping(draught, bag);
         c.MoveTrapping(dagger, bag);
         var stored = JObject.Parse(await Push(c));
-        var hc = new HoverContainer();
-        hc.ShowHover(draught);
-        var preview = Render<PreviewComponent>(p => p.Add(x => x.element, draught).Add(x => x.character, c)
-            .Add(x => x.hc, hc).Add(x => x.stateHasChanged, () => { }));
+        IRenderedComponent<PreviewComponent> Preview(Trapping t)
+        {
+            var hc = new HoverContainer();
+            hc.ShowHover(t);
+            return Render<PreviewComponent>(p => p.Add(x => x.element, t).Add(x => x.character, c)
+                .Add(x => x.hc, hc).Add(x => x.stateHasChanged, () => { }));
+        }
+        // the stand-in's firebaseUpdateField assigns the sent fields onto the stored character
+        async Task<Character> Saved()
+        {
+            foreach (var call in JSInterop.Invocations["firebaseUpdateField"])
+                foreach (var field in JObject.Parse((string)call.Arguments[1]).Properties())
+                    stored[field.Name] = field.Value;
+            return await Reload(stored.ToString());
+        }
 
+        var preview = Preview(draught);
         preview.FindAll("button").Single(b => b.TextContent == "Remove").Click();
         preview.FindAll("button").Single(b => b.TextContent == "Remove All").Click();
-        // the stand-in's firebaseUpdateField assigns the sent fields onto the stored character
-        foreach (var call in JSInterop.Invocations["firebaseUpdateField"])
-            foreach (var field in JObject.Parse((string)call.Arguments[1]).Properties())
-                stored[field.Name] = field.Value;
-        var loaded = await Reload(stored.ToString());
+        var loaded = await Saved();
 
         Assert.DoesNotContain(loaded.Trappings, t => t.Name == "Healing Draught");
         Assert.Equal((bag.Id, 0), (dagger.ContainedIn, dagger.IndexInContainer));
         Assert.Equal(c.Trappings.Select(t => (t.Id, t.ContainedIn, t.IndexInContainer)), loaded.Trappings.Select(t => (t.Id, t.ContainedIn, t.IndexInContainer)));
+
+        // a container removed while it still holds the Dagger takes the Dagger with it
+        Preview(bag).FindAll("button").Single(b => b.TextContent == "Remove").Click();
+        Assert.DoesNotContain((await Saved()).Trappings, t => t.Id == bag.Id || t.Id == dagger.Id);
     }
 }
