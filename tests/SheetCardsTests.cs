@@ -100,6 +100,24 @@ public class SheetCardsTests
             cut.FindAll("input")[i].Change(v);
         Assert.Equal((4, 2, 3, 1), (c.Fate, c.Fortune, c.Resilience, c.Resolve));
     }
+
+    [Fact]
+    public void HeaderNameCapitalsShowMarkupAsTextAndKeepDoubleSpaces() =>
+        Assert.Equal("<span class=\"caps\">&lt;</span>b&gt;  <span class=\"caps\">A</span>nna", new Header().nameCapit("<b>  Anna").Value);
+
+    [Fact]
+    public void SkillsCardKeepsAGroupWhenALaterBasicSkillOfItsNameIsHigher()
+    {
+        var c = NewApothecary();
+        var arts = c.Skills.Where(s => s.Name == "Art").ToList();
+        arts.ForEach(s => s.Advancements.Value = 0);
+        arts.Last().Advancements.Value = 5;
+        using var ctx = new BunitContext();
+        var rows = ctx.Render<Skills>(p => p.Add(x => x.character, c).Add(x => x.hc, new HoverContainer()))
+            .FindAll("div[style*='flex-grow:1']").Select(d => d.TextContent.Trim()).ToList();
+        Assert.Single(rows, "Art");
+        Assert.Single(rows, arts.Last().ToString());
+    }
 }
 
 public class SheetPageTests : BunitContext

@@ -77,7 +77,7 @@ public class WizardTests : BunitContext
     }
 
     [Fact]
-    public void RolledCharacteristicsGiveFiftyXpInOrderAndTwentyFiveRearranged()
+    public void RolledCharacteristicsGiveFiftyXpInOrderTwentyFiveRearrangedAndNoneUnrolled()
     {
         var kept = Human(2).Career("Apothecary").RolledCharacteristics(out var rolls);
         var c = ((IFinalStage)kept.RolledCharacteristics(rolls)).Create();
@@ -89,6 +89,10 @@ public class WizardTests : BunitContext
         int j = Array.FindIndex(r, x => x != r[0]);
         (swapped[0], swapped[j]) = (swapped[j], swapped[0]);
         Assert.Equal(25, Xp(changed.RolledCharacteristics(swapped)));
+
+        var raised = Human(2).Career("Apothecary").RolledCharacteristics(out var r2);
+        Assert.Equal(0, Xp(raised.RolledCharacteristics(r2.Select(x => x + 1).ToArray())));
+        Assert.Equal(0, Xp(Human(2).Career("Apothecary").RolledCharacteristics(new int[10])));
     }
 
     [Fact]

@@ -11,7 +11,7 @@ using WFRP_Character_Sheet;
 namespace WFRP_Character_Sheet.Pages.SelectCharacter
 {
     [Route("/SelectCharacter/{uid}")]
-    public class Index : ComponentBase
+    public class Index : ComponentBase, IDisposable
     {
         bool Loading = true;
         List<string[]> CharacterPreviews { get; set; } = new List<string[]>();
@@ -186,7 +186,7 @@ namespace WFRP_Character_Sheet.Pages.SelectCharacter
             NavigationManager.NavigateTo("NewCharacter/" + this.uid);
         }
 
-        async void NewCharacter()
+        async Task NewCharacter()
         {
             var timser = DateTime.Now;
             var car = CharacterCreator.CharacterBuilder(this.uid)
@@ -226,6 +226,11 @@ namespace WFRP_Character_Sheet.Pages.SelectCharacter
             uid = "";
             StateHasChanged();
             NavigationManager.NavigateTo("Login");
+        }
+
+        public void Dispose()
+        {
+            objRef?.Dispose();
         }
     }
 }

@@ -526,7 +526,7 @@ namespace WFRP_Character_Sheet
             {
                 List<Skill> skills = _char.Career.AvailableSkills;
                 Skill s = skills[_rnd.Next(skills.Count)];
-                if (added.TryGetValue(s.ToString(), out var val) && val > 10)
+                if (added.TryGetValue(s.ToString(), out var val) && val >= 10)
                 {
                     i--;
                 }
@@ -882,7 +882,7 @@ namespace WFRP_Character_Sheet
         }
         public ISelectExtraPointsStage RolledCharacteristics(int[] Rolls)
         {
-            bool same = true;
+            bool same = RolledCharacteristicsValues != null;
             if (RolledCharacteristicsValues != null)
             {
                 for (int i = 0; i < Rolls.Length; i++)
@@ -894,7 +894,8 @@ namespace WFRP_Character_Sheet
                     }
                 }
             }
-            _char.AddXP(25);
+            if (RolledCharacteristicsValues != null && Rolls.OrderBy(x => x).SequenceEqual(RolledCharacteristicsValues.OrderBy(x => x)))
+                _char.AddXP(25);
             if (same)
             {
                 _char.AddXP(25);
@@ -920,7 +921,7 @@ namespace WFRP_Character_Sheet
 
             _char.AddTrapping(career.Trappings[0].ToArray());
             _char.AddTrapping(Trapping.GetStartingTrappings(_char, career.Class).ToArray());
-            _char.AddXP(20);
+            _char.AddXP(50);
 
             return this;
         }

@@ -10,7 +10,7 @@ namespace WFRP_Character_Sheet.Pages.Login
 {
     [Route("/Login")]
     [Route("/")]
-    public class Index : ComponentBase
+    public class Index : ComponentBase, System.IDisposable
     {
         private DotNetObjectReference<Index> objRef;
         private string animate { get; set; } = "";
@@ -181,6 +181,7 @@ namespace WFRP_Character_Sheet.Pages.Login
             }
             this.loggingIn = true;
             StateHasChanged();
+            this.objRef?.Dispose();
             this.objRef = DotNetObjectReference.Create(this);
             await FirebaseHandler.Initialize(JsRuntime, this.objRef);
 

@@ -4,7 +4,7 @@ using System.Threading.Tasks;
 
 namespace WFRP_Character_Sheet.Pages.CharacterCreation
 {
-    public partial class Index : ComponentBase
+    public partial class Index : ComponentBase, System.IDisposable
     {
         private static readonly string[] Titles =
         {
@@ -37,6 +37,11 @@ namespace WFRP_Character_Sheet.Pages.CharacterCreation
         {
             step++;
             StateHasChanged();
+        }
+
+        public void Dispose()
+        {
+            objRef?.Dispose();
         }
     }
 }

@@ -1,6 +1,7 @@
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Web;
 using System;
+using System.Net;
 using WFRP_Character_Sheet.Shared.Previews;
 
 namespace WFRP_Character_Sheet.Pages.CharacterView
@@ -22,7 +23,8 @@ namespace WFRP_Character_Sheet.Pages.CharacterView
             string b = "";
             for (int i = 0; i < a.Length; i++)
             {
-                b += "<span class=\"caps\">" + a[i][0] + "</span>" + a[i].Substring(1, a[i].Length - 1);
+                if (a[i].Length > 0)
+                    b += "<span class=\"caps\">" + WebUtility.HtmlEncode(a[i][0].ToString()) + "</span>" + WebUtility.HtmlEncode(a[i].Substring(1, a[i].Length - 1));
                 if (i < a.Length - 1)
                     b += " ";
             }

@@ -6,7 +6,7 @@ using System;
 
 namespace WFRP_Character_Sheet.Pages.CharacterView
 {
-    public partial class Index : ComponentBase
+    public partial class Index : ComponentBase, IDisposable
     {
         [Parameter]
         public string uid { get; set; }
@@ -59,6 +59,11 @@ namespace WFRP_Character_Sheet.Pages.CharacterView
 
         public void Test()
         {
+        }
+
+        public void Dispose()
+        {
+            objRef?.Dispose();
         }
     }
 }

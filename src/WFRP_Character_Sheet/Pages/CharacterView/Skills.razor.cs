@@ -47,7 +47,6 @@ namespace WFRP_Character_Sheet.Pages.CharacterView
                         else
                         {
                             sgs[skill.ToString()] = new WFRP_Character_Sheet.SkillGrouping(skill);
-                            sgs[skill.Name] = new WFRP_Character_Sheet.SkillGrouping(skill);
                         }
                     }
                     else { sgs[skill.Name] = new WFRP_Character_Sheet.SkillGrouping(skill); }
