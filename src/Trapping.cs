@@ -211,7 +211,7 @@ namespace WFRP_Character_Sheet
 
 
         [Newtonsoft.Json.JsonIgnore]
-        public int CurrentCarry { get => (int)Parent.Trappings.Sum(x => x.ContainedIn == Id ? (double)x.Encumbrance : 0); }
+        public int CurrentCarry { get => (int)Parent.Trappings.Sum(x => x.ContainedIn == Id ? x.Amount * (double)x.Encumbrance : 0); }
         [Newtonsoft.Json.JsonIgnore]
         public int Count { get => Parent.Trappings.Sum(x => x.ContainedIn == Id ? 1 : 0); }
 
@@ -289,6 +289,7 @@ namespace WFRP_Character_Sheet
 
             var armour = new Trapping(parent, Name, rarity, CopperCost, Enc)
             {
+                Description = Description,
                 PenaltyText = penaltiesText,
                 EquipedEffects = penalties,
                 Qualities = Qualities,
@@ -311,6 +312,7 @@ namespace WFRP_Character_Sheet
         {
             var container = new Trapping(parent, Name, rarity, CopperCost, Enc)
             {
+                Description = Description,
                 Carries = new Property<int>(Name + " Carries", parent, Carries),
                 IsContainer = true
             };
@@ -360,7 +362,7 @@ namespace WFRP_Character_Sheet
             Ans.Add(CreateWeapon(parent, "Knuckledusters", Rarity.Common, "", 0, 30, WeaponType.Brawling, "Personal", false, "+SB+2"));
             Ans.Add(CreateWeapon(parent, "Grain Flail", Rarity.Common, "Unskilled characters add the Dangerous Weapon Flaw to their Flails, and the other listed Weapon Qualities are not used.", 1, 120, WeaponType.Flail, "Average", false, "+SB+3", Quality.Distract, Quality.Imprecise, Quality.Wrap));
             Ans.Add(CreateWeapon(parent, "Flail", Rarity.Scarce, "Unskilled characters add the Dangerous Weapon Flaw to their Flails, and the other listed Weapon Qualities are not used.", 1, 480, WeaponType.Flail, "Average", false, "+SB+5", Quality.Distract, Quality.Wrap));
-            Ans.Add(CreateWeapon(parent, "Military Flail", Rarity.Rare, "Unskilled characters add the Dangerous Weapon Flaw to their Flails, and the other listed Weapon Qualities are not used.", 720, 720, WeaponType.Flail, "Long", true, "+SB+6", Quality.Distract, Quality.Impact, Quality.Tiring, Quality.Wrap));
+            Ans.Add(CreateWeapon(parent, "Military Flail", Rarity.Rare, "Unskilled characters add the Dangerous Weapon Flaw to their Flails, and the other listed Weapon Qualities are not used.", 2, 720, WeaponType.Flail, "Long", true, "+SB+6", Quality.Distract, Quality.Impact, Quality.Tiring, Quality.Wrap));
             Ans.Add(CreateWeapon(parent, "Main Gauche", Rarity.Rare, "", 0, 240, WeaponType.Parry, "Very Short", false, "+SB+2", Quality.Defensive));
             Ans.Add(CreateWeapon(parent, "Swordbreaker", Rarity.Scarce, "", 0, 270, WeaponType.Parry, "Short", false, "+SB+3", Quality.Defensive, Quality.TrapBlade));
             Ans.Add(CreateWeapon(parent, "Halberd", Rarity.Common, "", 3, 480, WeaponType.Polearm, "Long", true, "+SB+4", Quality.Defensive, Quality.Hack, Quality.Impale));
@@ -538,7 +540,7 @@ namespace WFRP_Character_Sheet
 
             if (IsContainer)
                 foreach (var item in Parent.TrappingsInContainer(Id).ToList())
-                    item.RemoveFromCharacter();
+                    item.RemoveAllFromCharacter();
 
             Parent.Trappings.Remove(this);
             decrementTrappingIndexes(ContainedIn, IndexInContainer);

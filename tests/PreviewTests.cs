@@ -149,6 +149,32 @@ public class PreviewTests : BunitContext
     }
 
     [Fact]
+    public void AChaosSpellIsFreeAndEachTakesATakingOfItsChaosMagicTalent()
+    {
+        var c = NewCharacter();
+        Talent.Lookup(c, "Chaos Magic(Tzeentch)")[0].ForceAddToCharacter();
+        var xp = c.XpCurrent;
+
+        var cut = Show(c, new PreviewMemorizeableSpellsDummy());
+        Open(cut, "Bolt of Change(Tzeentch)");
+        Press(cut, "Memorize");
+
+        Assert.Equal(xp, c.XpCurrent);
+        Assert.Single(Spell.Lookup(c, c.MemorizedSpells.Single().ToString()));
+        Assert.False(c.AvailableMemorizeableSpells.First(s => s.Lore == SpellLore.Tzeentch).CanAddToCharacter);
+    }
+
+    [Fact]
+    public void EveryMiracleOfAGodCanBeManifested()
+    {
+        var c = NewCharacter();
+        Talent.Lookup(c, "Invoke(Myrmidia)")[0].ForceAddToCharacter();
+        while (c.AvailableManifestablePrayers.Count > 0)
+            c.AvailableManifestablePrayers[0].ForceAddToCharacter();
+        Assert.Equal(6, c.ManifestedPrayers.Select(p => p.Name).Distinct().Count());
+    }
+
+    [Fact]
     public void ManifestingAPrayerFromTheManifestableList()
     {
         var c = NewCharacter();

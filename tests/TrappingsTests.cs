@@ -42,7 +42,7 @@ public class TrappingsTests : BunitContext
     }
 
     [Fact]
-    public void WeaponsKeepTheirPriceAndNeedTheMoney()
+    public void WeaponsKeepTheirPriceAndWeightAndNeedTheMoney()
     {
         var c = new Character("uid");
         var dagger = Trapping.Lookup(c, "Dagger");
@@ -51,5 +51,7 @@ public class TrappingsTests : BunitContext
         Assert.Empty(c.Trappings);
         Assert.Equal(dagger.CopperCost - 1, c.Money);
         Assert.Equal(96, Trapping.Lookup(c, "Knife").CopperCost);
+        Trapping.Lookup(c, "Military Flail").ForceAddToCharacter();
+        Assert.Equal(2, c.Encumbrance);
     }
 }

@@ -278,7 +278,7 @@ namespace WFRP_Character_Sheet
             output.Add(new Prayer(parent, "Fury’s Call", "Fellowship yards", "Intelligence Bonus allies", "Fellowship Bonus Rounds", "Your passionate prayers instil your allies with a furious disdain for their foes. All allies affected receive the Hatred Psychology towards any engaging them in combat."));
             output.Add(new Prayer(parent, "Inspiring", "Fellowship yards", "Intelligence Bonus allies", "Fellowship Bonus Rounds", "Your rousing prayers inspire discipline and coordination within the ranks. Affected targets gain the +1 Drilled Talent."));
             output.Add(new Prayer(parent, "Shield of Myrmidia", "Fellowship yards", "Intelligence Bonus allies", "Fellowship Bonus Rounds", "Your stalwart prayers incite Myrmidia to shield your allies in glittering, gossamer strands of light, warding enemy blows. All those affected gain +1 AP on all locations."));
-            output.Add(new Prayer(parent, "Blazing Sun", "You", "You", "Fellowship Bonus Rounds", "If wielding a spear, it gains the Impact Quality, and counts as Magical."));
+            output.Add(new Prayer(parent, "Spear of Myrmidia", "You", "You", "Fellowship Bonus Rounds", "If wielding a spear, it gains the Impact Quality, and counts as Magical."));
             return output;
         }
 

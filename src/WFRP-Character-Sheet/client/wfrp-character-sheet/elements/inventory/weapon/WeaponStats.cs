@@ -64,6 +64,7 @@ namespace WFRP_Character_Sheet
         {
             this.Parent = Parent;
             Damage.Parent = Parent;
+            BonusToWeaponTest.Parent = Parent;
         }
     }
 }
