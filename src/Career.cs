@@ -520,7 +520,7 @@ public partial class Career : IAddable, ICharacterElement, IAdvanceable
     }
     void SetNewSourceNames()
     {
-        foreach (var skill in UnModifiedAvailableSkills.FindAll(x => { return ExtraSkills.Value.Split('\n').Any(y => x.ToString() != y); }))
+        foreach (var skill in UnModifiedAvailableSkills.FindAll(x => { return ExtraSkills.Value.Split('\n').All(y => x.ToString() != y); }))
         {
             var charSkill = Parent.GetSkill(skill.Name, skill.Specialisation);
             if (charSkill != null)
@@ -528,7 +528,7 @@ public partial class Career : IAddable, ICharacterElement, IAdvanceable
                 charSkill.SourceName = skill.SourceName;
             }
         }
-        foreach (var talent in UnModifiedAvailableTalents.FindAll(x => { return ExtraTalents.Value.Split('\n').Any(y => x.Name != y); }))
+        foreach (var talent in UnModifiedAvailableTalents.FindAll(x => { return ExtraTalents.Value.Split('\n').All(y => x.Name != y); }))
         {
             var charTalent = Parent.GetTalent(talent.Name);
             if (charTalent != null)

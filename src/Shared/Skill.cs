@@ -41,7 +41,7 @@ public class Skill : IAddable, ICharacterElement, IAdvanceable
         CharacteristicShortName = characteristicShortName;
         Specialisations = specialisations;
         Specialisation = specialisation;
-        SourceName = sourceName;
+        _SourceName = sourceName;
         Basic = new Property<bool>($"{name} {specialisation} {characteristicShortName} Basic".Replace("  ", " "), parent, basic);
         Advancements = new Property<int>($"{name} {specialisation} {characteristicShortName} Advancements".Replace("  ", " "), parent, 0);
         SpecialConditionsForBonusSL = new Property<string>($"{name} {specialisation} {characteristicShortName} SpecialConditionsForBonusSL".Replace("  ", " "), parent, null);
@@ -279,7 +279,7 @@ public class Skill : IAddable, ICharacterElement, IAdvanceable
 
         skills.AddRange(Skill.CreateSkills(parent, "Channelling",
 @"The Channelling Skill measures your ability to call upon and control the various Winds of Magic, and is solely used by the magic rules.Channelling is a special skill in that it is both Grouped, allowing for Specialisations, and also ungrouped, for those not properly trained to channel magic.See Chapter 8: Magic for details concerning this."
-                        , "WP", new string[] { "Aqshy", "Azyr", "Chamon", "Dhar", "Ghur", "Ghyran", "Hysh", "Shyish", "Ulgu", "Hedgecraft", "Dhar" }, false,source));
+                        , "WP", new string[] { "Aqshy", "Azyr", "Chamon", "Dhar", "Ghur", "Ghyran", "Hysh", "Shyish", "Ulgu", "Hedgecraft" }, false,source));
         skills.AddRange(Skill.CreateSkills(parent, "Charm", @"Charm makes people think favourably of you, your opinions, and proposed actions.Passing an Opposed Charm / Cool Test allows you to influence the behaviour of one or more targets, up to a maximum number equal to your Fellowship Bonus + SL, affecting those with the lowest Willpower first.If a target is amenable to your Charm, the Test will be uncontested.<br>Your GM may permit you to use Charm in Combat if they think your foes might be susceptible to you pleading for your life or making persuasive arguments to stop the violence(although good luck charming a Goblin)!<br>If you use Charm as your Action, calculate the number of targets affected as normal.If you use it to defend, you only affect your attacker.If you succeed, any affected targets will not attack you this round and you gain + 1 Advantage as normal.You may do this in successive rounds until you choose to stop or fail a Charm Test, after which your words carry no more weight."
                         , "Fel", new string[] { }, true,source));
         skills.AddRange(Skill.CreateSkills(parent, "Charm Animal",
@@ -479,8 +479,7 @@ public class Skill : IAddable, ICharacterElement, IAdvanceable
 
         foreach (var spc in specalisations)
         {
-            spc.Trim();
-            var sk = SkillDictonary[name][spc];
+            var sk = SkillDictonary[name][spc.Trim()];
             sk = gs(sk);
             sk.SourceName = source;
             sk.AddParent(parent);
@@ -512,7 +511,7 @@ public class Skill : IAddable, ICharacterElement, IAdvanceable
                 "Witches", "Torture", "Geography", "Sigmar", "Routes",
                 "Prophecy", "Astrology", "Beasts",
         "Spirits", "Poison", "Science", "Plants", "Chemistry", "Apothecary",
-        "Reikland", "Metallurgy", "Noble", "Chaos", "Dwarfs"
+        "Reikland", "Metallurgy", "Noble", "Dwarfs"
     };
     [JsonIgnore]
     public static readonly string[] Arts = new string[]

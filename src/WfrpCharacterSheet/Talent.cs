@@ -600,7 +600,7 @@ namespace WFRP_Character_Sheet
                 new Effects(), new Effects() { new Effect(false, false, "Melee SpecialConditionsForBonusSL", "+0 SL when making extra attack on success\n", "Furious Assault Test") }, new Effects(), source));
 
             talentList.Add(new Talent(parent, "Gregarious", "Gossip Tests with travellers", "Fellowship Bonus", "You just like talking to other folk and it seems they like talking to you. You may reverse any failed Gossip Test if this allows the Test to succeed.",
-                new Effects() { new Effect(false, false, "Gossip SpecialConditionsForBonusSL", "You may reverse any failed Gossip Test if this allows the Test to succeed.\n", "Gregarious Test") },
+                new Effects() { new Effect(false, false, "Gossip SpecialConditionsForBonusSL", "You may reverse any failed Gossip Test if this allows the Test to succeed.\n", "Gregarious") },
                 new Effects() { new Effect(false, false, "Gossip SpecialConditionsForBonusSL", "+0 SL with travellers on success\n", "Gregarious Test") }, new Effects(), source));
 
             talentList.Add(new Talent(parent, "Gunner", "", "Dexterity Bonus", "You can reload blackpowder weapons with practiced ease. Add SL equal to your level in Gunner to any Extended Test to reload a Blackpowder weapon.",
@@ -689,7 +689,7 @@ namespace WFRP_Character_Sheet
                 new Effects() { new Effect(true, false, "BS StartingValue", 5, "Marksman") }, new Effects(), new Effects(), source));
 
             talentList.Add(new Talent(parent, "Master of Disguise", "Entertain (Acting) when being someone else", "Fellowship Bonus", "You are an expert at taking on the appearance and mannerisms of others. With nothing but posture changes, face twisting, and careful use of appropriate clothing, you no longer look like yourself without having to use a Disguise Kit.",
-                new Effects(), new Effects() { new Effect(false, false, "Entertain Acting SpecialConditionForBonusSL", "+0 SL when being someone else on success\n", "Master of Disguise Test") }, new Effects(), source));
+                new Effects(), new Effects() { new Effect(false, false, "Entertain Acting SpecialConditionsForBonusSL", "+0 SL when being someone else on success\n", "Master of Disguise Test") }, new Effects(), source));
 
             talentList.Add(new Talent(parent, "Master Orator", "", "Fellowship Bonus", "You are skilled at firing up crowds. You gain a gain a SL bonus equal to your levels of Master Orator to any Charm Test when Public Speaking before a crowd.",
                 new Effects(), new Effects() { new Effect(false, false, "Charm SpecialConditionsForBonusSL", "+0 SL when Public Speaking before a crowd\n", "Master Orator Test") }, new Effects(), source));
@@ -831,7 +831,7 @@ namespace WFRP_Character_Sheet
 
             talentList.Add(new Talent(parent, "Speedreader", "Research and Language Tests where speed of reading is important", "Intelligence Bonus", "You read books at a voracious pace. You may reverse a failed Research Test (make singular if previous suggestion is taken) if this will grant success. If the speed at which you read is important during combat, a successful Language Test lets you read and fully comprehend a number of pages per Round equal to your SL plus Speedreader level (minimum of 1, even if you fail the Test).", new Effects(), new Effects() { new Effect(false, false, "Research SpecialConditionsForBonusSL", "+0 SL where speed of reading is important on success\n", "Speedreader Test"), new Effect(false, false, "Language SpecialConditionsForBonusSL", "+0 SL where speed of reading is important on success\n", "Speedreader Test") }, new Effects(), source));
 
-            talentList.Add(new Talent(parent, "Sprinter", "Athletics Tests concerning Running", "Strength Bonus", "You are a swift runner. Your Movement Attribute counts as 1 higher when Running.", new Effects() { new Effect(true, false, "Running", 2, "Sprinter") }, new Effects() { new Effect(false, false, "Athetics SpecialConditionsForBonusSL", "+0 SL concerning Running on success\n", "Sprinter Test") }, new Effects(), source));
+            talentList.Add(new Talent(parent, "Sprinter", "Athletics Tests concerning Running", "Strength Bonus", "You are a swift runner. Your Movement Attribute counts as 1 higher when Running.", new Effects() { new Effect(true, false, "Run", 2, "Sprinter") }, new Effects() { new Effect(false, false, "Athletics SpecialConditionsForBonusSL", "+0 SL concerning Running on success\n", "Sprinter Test") }, new Effects(), source));
 
             talentList.Add(new Talent(parent, "Step Aside", "Dodge Tests to activate this Talent", "Agility Bonus", "You are skilled at being where enemy weapons are not. If you use Dodge to defend against an incoming attack and win the Opposed Test, you may move up to 2 yards as you dive away, and no longer count as Engaged. None of your opponents will gain a Free Attack when you do this.", new Effects(), new Effects() { new Effect(false, false, "Dodge SpecialConditionsForBonusSL", "+0 SL to Step Aside on success\n", "Step Aside Test") }, new Effects(), source));
 

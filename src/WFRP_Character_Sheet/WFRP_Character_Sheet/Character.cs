@@ -162,13 +162,13 @@ namespace WFRP_Character_Sheet
 
 		public List<Spell> MemorizedSpells;
 
-		private (int, uint) _LastMemorizeableSpellsID = (0, 0);
+		private (int, uint, string) _LastMemorizeableSpellsID = (0, 0, null);
 		private List<Spell> _LastMemorizeableSpells = null;
         public Property<string> MemorizeableSpells;
 
         public Property<string> ExtraSpells;
 
-        private (int, uint) _LastAvailableSpellsID = (0, 0);
+        private (int, uint, string) _LastAvailableSpellsID = (0, 0, null);
         private List<Spell> _LastAvailableSpells = null;
 
         #endregion
@@ -284,7 +284,7 @@ namespace WFRP_Character_Sheet
 
 		public void PropagateMyself()
 		{
-			Career.AddParent(this);
+			Career?.AddParent(this);
 			CareerPath.ForEach(p => p.AddParent(this));
 			Species.AddParent(this);
 			Skills.ForEach(p => p.AddParent(this));
@@ -315,6 +315,7 @@ namespace WFRP_Character_Sheet
 			_Fortune.Parent = this;
 			_Resilience.Parent = this;
 			_Resolve.Parent = this;
+			_MaxResolveModifier.Parent = this;
 			_Motivation.Parent = this;
 			_XpCurrent.Parent = this;
 			_XpSpent.Parent = this;
@@ -858,7 +859,7 @@ namespace WFRP_Character_Sheet
 			}
 			set
 			{
-				_MaxWoundsModifier.UnmodifiedValue += value - MaxWounds;
+				MaxWoundsModifier += value - MaxWounds;
 			}
 		}
 
@@ -1131,7 +1132,7 @@ namespace WFRP_Character_Sheet
 		public List<Spell> AvailableMemorizeableSpells
         {
 			get {
-				if (_LastMemorizeableSpells != null && (MemorizedSpells.Count, GetEffectID()) == _LastMemorizeableSpellsID)
+				if (_LastMemorizeableSpells != null && (MemorizedSpells.Count, GetEffectID(), MemorizeableSpells.UnmodifiedValue) == _LastMemorizeableSpellsID)
                 {
 					return _LastMemorizeableSpells;
                 }
@@ -1152,7 +1153,7 @@ namespace WFRP_Character_Sheet
 						});
 				}
 				_LastMemorizeableSpells = ret;
-				_LastMemorizeableSpellsID = (MemorizedSpells.Count, GetEffectID());
+				_LastMemorizeableSpellsID = (MemorizedSpells.Count, GetEffectID(), MemorizeableSpells.UnmodifiedValue);
                 return ret;
 			}
         }
@@ -1183,7 +1184,7 @@ namespace WFRP_Character_Sheet
         {
 			get
             {
-				if (_LastAvailableSpells != null && (MemorizedSpells.Count, GetEffectID()) == _LastAvailableSpellsID)
+				if (_LastAvailableSpells != null && (MemorizedSpells.Count, GetEffectID(), ExtraSpells.UnmodifiedValue) == _LastAvailableSpellsID)
 				{
 					return _LastAvailableSpells;
 				}
@@ -1197,7 +1198,7 @@ namespace WFRP_Character_Sheet
 					}
 				});
 				_LastAvailableSpells = ret;
-				_LastAvailableSpellsID = (MemorizedSpells.Count, GetEffectID());
+				_LastAvailableSpellsID = (MemorizedSpells.Count, GetEffectID(), ExtraSpells.UnmodifiedValue);
                 return ret;
 			}
         }
