@@ -982,8 +982,7 @@ namespace WFRP_Character_Sheet
                 List<Talent> returnList = new List<Talent>();
                 foreach (string x in subSkillList)
                 {
-                    x.Trim();
-                    var temp = TalentDictonary[attributeString][x];
+                    var temp = TalentDictonary[attributeString][x.Trim()];
                     temp = Json(temp);
                     temp.Source = source;
                     temp.AddParent(parent);
