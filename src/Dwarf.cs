@@ -27,12 +27,12 @@ namespace WFRP_Character_Sheet
             };
 
             string FirstName = isMale ? MaleFirstNameList[rnd.Next(MaleFirstNameList.Length)] : FemaleFirstNameList[rnd.Next(FemaleFirstNameList.Length)];
-            string[] MaleLastNameStart = new string[]
+            string[] MaleLastNameSuffix = new string[]
             {
                 "snev",
                 "sson"
             };
-            string[] FemaleLastNameStart = new string[]
+            string[] FemaleLastNameSuffix = new string[]
             {
                 "sdottir",
                 "sniz"
@@ -44,7 +44,7 @@ namespace WFRP_Character_Sheet
             }while (OtherParentName == FirstName);
 
 
-            string LastName = OtherParentName + (isMale ? MaleLastNameStart[rnd.Next(MaleLastNameStart.Length)] : FemaleLastNameStart[rnd.Next(FemaleLastNameStart.Length)]);
+            string LastName = OtherParentName + (isMale ? MaleLastNameSuffix[rnd.Next(MaleLastNameSuffix.Length)] : FemaleLastNameSuffix[rnd.Next(FemaleLastNameSuffix.Length)]);
 
             string[] TitleList = new string[]
             {

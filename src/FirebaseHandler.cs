@@ -41,8 +41,7 @@ namespace WFRP_Character_Sheet
             var SerializedData = JsonConvert.SerializeObject(cha, Formatting.Indented);
             if (cha.Id is null)
             {
-                var id = await JS.InvokeAsync<string>("firebasePushNewCharacter", SerializedData);
-                return id;
+                return await JS.InvokeAsync<string>("firebasePushNewCharacter", SerializedData);
             }
             else
             {
@@ -100,11 +99,11 @@ namespace WFRP_Character_Sheet
         }
 
 
-        public static async void UpdateTalentField(string characterId, Talent sk, string path, object obj)
+        public static async void UpdateTalentField(string characterId, Talent talent, string path, object obj)
         {
             if (string.IsNullOrWhiteSpace(characterId) || !Ready)
                 return;
-            await JS.InvokeVoidAsync("firebaseUpdateTalentField", characterId, sk.Name, path.Replace(ReplacedString, JsonConvert.SerializeObject(obj)));
+            await JS.InvokeVoidAsync("firebaseUpdateTalentField", characterId, talent.Name, path.Replace(ReplacedString, JsonConvert.SerializeObject(obj)));
         }
 
         internal static async void AddTalent(string characterId, Talent Talent)
@@ -114,24 +113,24 @@ namespace WFRP_Character_Sheet
             await JS.InvokeVoidAsync("firebaseAddTalent", characterId, JsonConvert.SerializeObject(Talent));
         }
 
-        public static async void UpdateEffect(string characterId, Effect sk)
+        public static async void UpdateEffect(string characterId, Effect effect)
         {
             if (string.IsNullOrWhiteSpace(characterId) || !Ready)
                 return;
-            await JS.InvokeVoidAsync("firebaseUpdateEffect", characterId, JsonConvert.SerializeObject(sk));
+            await JS.InvokeVoidAsync("firebaseUpdateEffect", characterId, JsonConvert.SerializeObject(effect));
         }
 
-        internal static async void AddEffect(string characterId, Effect sk)
+        internal static async void AddEffect(string characterId, Effect effect)
         {
             if (string.IsNullOrWhiteSpace(characterId) || !Ready)
                 return;
-            await JS.InvokeVoidAsync("firebaseAddEffect", characterId, JsonConvert.SerializeObject(sk));
+            await JS.InvokeVoidAsync("firebaseAddEffect", characterId, JsonConvert.SerializeObject(effect));
         }
-        public static async void RemoveEffect(string characterId, Effect sk)
+        public static async void RemoveEffect(string characterId, Effect effect)
         {
             if (string.IsNullOrWhiteSpace(characterId) || !Ready)
                 return;
-            await JS.InvokeVoidAsync("firebaseRemoveEffect", characterId, sk.Id);
+            await JS.InvokeVoidAsync("firebaseRemoveEffect", characterId, effect.Id);
         }
         internal static async void UpdateTrappingPosition(string characterId, Trapping item)
         {

@@ -81,7 +81,7 @@ namespace WFRP_Character_Sheet
             }
         }
         [Newtonsoft.Json.JsonIgnore]
-        public int GetEncumbrance => (int)Math.Max(0, (int)(Amount * Encumbrance.Value) + (Equiped ? -1 : 0));
+        public int GetEncumbrance => Math.Max(0, (int)(Amount * Encumbrance.Value) + (Equiped ? -1 : 0));
 
         public Property<double> Encumbrance { get; init; }
         public Property<int> DurabilityBuffer { get; init; }
@@ -287,7 +287,7 @@ namespace WFRP_Character_Sheet
             foreach (var cover in covers)
                 penalties.Add(new Effect(true, false, cover + "AP", AP, Name, null));
 
-            var armour = new Trapping(parent, Name, rarity, CopperCost, Enc)
+            return new Trapping(parent, Name, rarity, CopperCost, Enc)
             {
                 Description = Description,
                 PenaltyText = penaltiesText,
@@ -297,27 +297,23 @@ namespace WFRP_Character_Sheet
                 EquipedLocations = covers,
                 AP = AP
             };
-            return armour;
         }
         public static Trapping CreateMisc(Character parent, string Name, Rarity rarity, string Description, double Enc, int CopperCost, bool stacking)
         {
-            var misc = new Trapping(parent, Name, rarity, CopperCost, Enc)
+            return new Trapping(parent, Name, rarity, CopperCost, Enc)
             {
                 Description = Description,
                 Stacking = stacking,
             };
-            return misc;
         }
         public static Trapping CreateContainer(Character parent, string Name, Rarity rarity, string Description, int Enc, int CopperCost, int Carries)
         {
-            var container = new Trapping(parent, Name, rarity, CopperCost, Enc)
+            return new Trapping(parent, Name, rarity, CopperCost, Enc)
             {
                 Description = Description,
                 Carries = new Property<int>(Name + " Carries", parent, Carries),
                 IsContainer = true
             };
-
-            return container;
         }
 
         public static List<Trapping> GetAllWeaponsLocal(Character parent)

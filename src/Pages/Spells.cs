@@ -160,7 +160,7 @@ public class Spell : ICharacterElement, IAddable
     // Witchery
     private static List<Spell> GetAllWitcherySpellsLocal(Character parent)
     {
-        var WitcherySpells = new List<Spell>
+        return new List<Spell>
         {
             new(parent, "Blight", "You may target either a well, a field, or a domestic animal. If you successfully cast the spell, the target suffers from a blight:\n• A blighted well becomes instantly brackish and stagnant\n• Any crops currently planted in a Blighted field rot overnight\n• A blighted animal sickens. The afflicted beast no longer produces anything (cows produce no milk, hens produce no eggs, coats and hides grow mangy and unusable) and will die in 10–SL days", 14, "Willpower Bonus yards", "Special", "Special", SpellLore.Witchery),
             new(parent, "Creeping Menace", "You summon a swarm of creeping, slithering creatures to harass your foes. Each target affected is immediately engaged by a swarm of Giant Rats, Giant Spiders, or Snakes. Use the standard profiles for the relevant creature type, adding the Swarm Trait. For your Action you may make a Challenging (+0) Charm Animal Test to direct 1 or more swarms to attack a different target. When the spell ends, any remaining swarms disappear into the shadows.", 6, "Willpower yards", "1", "Willpower Bonus Rounds", SpellLore.Witchery),
@@ -169,13 +169,12 @@ public class Spell : ICharacterElement, IAddable
             new(parent, "Haunting Horror", "You target a single location, such as a house or clearing, and inflict haunting dreams and waking nightmares on any who enter there. Those entering while the spell is in effect are unnerved by eerie sensations, flitting shadows, and whispered voices lurking on the threshold of hearing. Unless they possess the Arcane Magic (Witchcraft) Talent, they gain +1 Fatigued Condition. Then, unless they pass an Average (+0) Cool Test, they gain another +1 Fatigued Condition and the Broken Condition, both of which are only removed upon leaving the location.", 8, "Touch", "AoE (a single location)", "Willpower Days", SpellLore.Witchery),
             new(parent, "The Evil Eye", "You lock eyes with a single target, who must be looking at you. Perform an Opposed Intimidate/Cool Test, adding any SL from your casting roll to your result. Your opponent gains 1 Fatigued Condition per +2 SL by which you win. If you win by 6+ SL, your opponent gains the Broken Condition.", 6, "Willpower yards", "Special", "Instant", SpellLore.Witchery),
         };
-        return WitcherySpells;
     }
 
     // Hedgecraft
     private static List<Spell> GetAllHedgecraftSpellsLocal(Character parent)
     {
-        var HedgecraftSpells = new List<Spell>
+        return new List<Spell>
         {
             new(parent, "Goodwill", "You create an atmosphere conducive to friendliness and good spirits. All Fellowship Tests within the Area of Effect receive a bonus of +10, and Animosity and Hatred Psychologies have no effect.", 0, "You", "AoE (Fellowship Bonus Yards)", "Willpower Bonus Rounds", SpellLore.Hedgecraft),
             new(parent, "Mirkride", "Speaking ancient words of magic, your spirit leaves your body, stepping into the Hedge, the dark space between the material world and the spirit realm. For the duration, your stand apart from the world, able to witness it invisibly, but not affect it in any way. Physical barriers are no impediment to you, and you may walk through non-magical obstacles at will. Your body remains in place, immobile and insensate.\n\nAt the end of the spell you will be pulled suddenly back to your body. If your body is killed while you are walking the Hedge, your spirit will wander aimlessly for eternity.", 0, "You", "You", "Willpower Bonus minutes", SpellLore.Hedgecraft),
@@ -184,13 +183,12 @@ public class Spell : ICharacterElement, IAddable
             new(parent, "Part the Branches", "Your pupils dilate as you complete your incantation, and you are able to see into the Spirit world. This allows you to perceive invisible creatures, spirits, and Daemons, even those marked as impossible to see.", 0, "You", "You", "Willpower minutes", SpellLore.Hedgecraft),
             new(parent, "Protective Charm", "You imbue a protective charm with a spell of protection. Those bearing the charm gain the Magic Resistance Talent. If they already have that Talent, the charm does nothing more.", 0, "Touch", "Special", "Willpower Bonus days", SpellLore.Hedgecraft),
         };
-        return HedgecraftSpells;
     }
 
     // Lore of Hysh
     private static List<Spell> GetAllHyshSpellsLocal(Character parent)
     {
-        var HyshSpells = new List<Spell>
+        return new List<Spell>
         {
             new(parent, "Banishment","You send a cleansing halo of Hysh out from hands, affecting all creatures within the Area of Effect whose Toughness is lower than your Willpower. Targets with the Undead and Daemonic Creature Traits gain the Unstable Creature Trait (see page 343). If they already have the Unstable Trait, they are reduced to 0 Wounds.", 12, "You", "AoE (Willpower Bonus yards)", "Instant",SpellLore.Hysh),
             new(parent, "Blinding Light","You emit a bright, blinding flash of light from your hand or staff. Everyone looking at you, unless they possess the Arcane Magic (Light) Talent, receives +SL Blinded Conditions.", 5, "Willpower yards", "You", "Instant",SpellLore.Hysh),
@@ -201,13 +199,12 @@ public class Spell : ICharacterElement, IAddable
             new(parent, "Phâ’s Protection","You summon a protective aura of pure, holy light. Profane creatures — those with the Undead or Daemonic Creature Trait, those with mutations, and those with more Corruption than their Willpower Bonus and Toughness Bonus combined — cannot enter the Area of Effect. Any already within the Area gain the Broken Condition until they leave. Creatures within the Area cannot gain any Corruption points while the spell is active.", 10, "You", "AoE (Willpower Bonus yards)", "Willpower Bonus Rounds",SpellLore.Hysh),
             new(parent, "Speed of Thought","A lattice of Hysh overlays your mind, allowing you to think rapidly. Gain a bonus of +20 to Intelligence and Initiative.", 8, "You", "You", "Willpower Bonus Rounds",SpellLore.Hysh),
         };
-        return HyshSpells;
     }
 
     // Lore of Chamon
     private static List<Spell> GetAllChamonSpellsLocal(Character parent)
     {
-        var ChamonSpells = new List<Spell>
+        return new List<Spell>
         {
             new(parent, "Crucible of Chamon","You channel Chamon into a single non-magical, metallic object, such as a weapon or piece of armour. The item melts, dripping to the floor as molten metal, cooling almost immediately. If held, the item is dropped. If worn, the wearer takes a hit like a magic missile with Damage equal to your Willpower Bonus that ignores Toughness Bonus. While the object is destroyed, the metal retains its base value, and may be used by a smith as raw material.", 7, "Willpower Bonus yards", "1", "Instant",SpellLore.Chamon),
             new(parent, "Enchant Weapon","You encase a single non-magical weapon with heavy bands of Chamon , enhancing its potency. For the duration of the spell it counts as magical, gains a bonus to Damage equal to your Willpower Bonus, and gains the Unbreakable Quality (see page 298). For every +3 SL you may also add 1 Quality or remove 1 Flaw from the weapon, while the spell is in effect.", 6, "Touch", "Special", "Willpower Bonus rounds",SpellLore.Chamon),
@@ -218,13 +215,12 @@ public class Spell : ICharacterElement, IAddable
             new(parent, "Mutable Metal","You touch a non-magical object made of metal, which instantly becomes warm to the touch as you squeeze Chamon into it. You may bend and mangle the object with an Average (+20) Strength Test. If you wish to make a more complex alteration, you may attempt an Average (+20) Trade (Smith, or similar) Test instead.", 5, "Touch", "1", "Willpower Bonus Rounds",SpellLore.Chamon),
             new(parent, "Transmutation of Chamon","You wrench Chamon from the metals worn by your foes, and the earth itself, briefly transforming the flesh of your enemies into metal. This is a magic missile affecting all in the Area of Effect, with a Damage equal to your Willpower Bonus; the spell ignores Toughness Bonus and inflicts +1 Blinded, Deafened, and Stunned Condition, all of which last for the duration of the spell. All affected targets gain +1 Armour Point from the gold wrapped about their bodies, but also suffer from Suffocation (see page 181). If targets die while the spell is in effect, they are permanently encased in a shell of base metals, a macabre reminder of the risks of sorcery.", 12, "Willpower yards", "AoE (Willpower Bonus yards)", "Willpower Bonus Rounds",SpellLore.Chamon),
         };
-        return ChamonSpells;
     }
 
     // Lore of Ghyran
     private static List<Spell> GetAllGhyranSpellsLocal(Character parent)
     {
-        var GhyranSpells = new List<Spell>
+        return new List<Spell>
         {
             new(parent, "Barkskin","You cause the target’s skin to become hard and rough like the bark of a tree. While affected by the spell, add +2 to the target’s Toughness Bonus, but suffer a penalty of –10 to Agility and Dexterity.", 3, "Touch", "1", "Willpower Bonus Rounds",SpellLore.Ghyran),
             new(parent, "Earthblood","To cast this spell, you must be in direct contact with the earth. Standing barefoot counts. For the duration of the spell, any creatures in direct contact with the earth within AoE heal Wounds equal to your Willpower Bonus at the start of every Round.", 6, "You", "AoE (Willpower Bonus yards)", "Willpower Bonus Rounds",SpellLore.Ghyran),
@@ -235,13 +231,12 @@ public class Spell : ICharacterElement, IAddable
             new(parent, "Lifebloom","You cause Ghyran to flood an area that is blighted or desolate. You may target either a dry riverbed, well, field, or a domestic animal. If you successfully cast the spell, the target bursts to life\n \t• A dry river begins to flow once again\n \t• A dry or polluted well becomes clean and fresh\n \t• A planted field, vineyard or orchard bursts into life, with all crops immediately reaching full ripeness\n \t• A sick or unproductive animal becomes healthy. The affected beast is now healthily productive (cows produce milk, hens lay eggs, coats and hides of sheep and cows are healthy and lustrous) and any diseases are cured.", 8, "Willpower Bonus yards", "Special", "Special",SpellLore.Ghyran),
             new(parent, "Regenerate","Your target gains the Regenerate Creature Trait (see page 341).", 6, "Touch", "1", "Willpower Bonus Rounds",SpellLore.Ghyran),
         };
-        return GhyranSpells;
     }
 
     // Lore of Azyr
     private static List<Spell> GetAllAzyrSpellsLocal(Character parent)
     {
-        var AzyrSpells = new List<Spell>
+        return new List<Spell>
         {
             new(parent, "Cerulean Shield","You encase yourself in a crackling cage of sparking electricity and Azyr . For the spell’s duration, gain +SL Armour Points to all locations against melee attacks. If attacked by metal weapons — such as daggers, swords, and spears with metal tips — your attacker takes +Willpower Bonus Damage.", 7, "You", "You", "Willpower Bonus Rounds",SpellLore.Azyr),
             new(parent, "Comet of Casandora","You channel all the Azyr you can muster and reach out to the skies, calling down a comet to wreak havoc amongst your foes. Select a target point within range. At the end of the next round, make an Average (+0) Perception Test. For every +SL you achieve, you may move your point of impact by Initiative Bonus yards. For every –SL, the GM will move the point of impact by Initiative Bonus yards in a random direction. Comet of Casandora then acts as a magical missile with Damage +12 that hits all targets in the Area of Effect, who also gain +1 Ablaze and the Prone Condition.", 10, "Initiative yards", "AoE (Initiative Bonus yards)", "Special",SpellLore.Azyr),
@@ -253,13 +248,12 @@ public class Spell : ICharacterElement, IAddable
             new(parent, "The Second Portent of Amul","Gain +SL Fortune Points. For every +2 SL, gain +1 additional Fortune point. Any unused points at the end of the Duration are lost.", 6, "You", "You", "Initiative Bonus Rounds",SpellLore.Azyr),
             new(parent, "The Third Portent of Amul","Gain +1 Fate Point. If the Fate point is not used by the end of the Duration, it is lost.", 12, "You", "You", "Initiative Bonus Rounds",SpellLore.Azyr),
         };
-        return AzyrSpells;
     }
 
     // Lore of Ulgu
     private static List<Spell> GetAllUlguSpellsLocal(Character parent)
     {
-        var UlguSpells = new List<Spell>
+        return new List<Spell>
         {
             new(parent, "Choking Shadows","You wrap shadowy tendrils of Ulgu around your foes’ necks. Assuming they need to breathe, they gain +1 Fatigued Condition, cannot talk, and are subject to rules for Suffocation (see page 181).", 6, "Willpower Bonus yards", "1", "Willpower Bonus rounds",SpellLore.Ulgu),
             new(parent, "Doppelganger","You weave a mask and cloak of Ulgu around your form, assuming the likeness of another humanoid creature with whom you are familiar (as determined by the GM). Your appearance will automatically fool anyone without the Second Sight Talent, though some may note if any of your mannerisms are incorrect. Those with that Talent must pass a Difficult (–10) Perception Test to notice you are disguising your form. This does not let them see through the spell. They must dispel it to do so.", 10, "You", "You", "Intelligence Bonus minutes",SpellLore.Ulgu),
@@ -270,13 +264,12 @@ public class Spell : ICharacterElement, IAddable
             new(parent, "Shadowstep","You create a shadowy portal of Ulgu through the aethyr. You disappear from your current location and immediately appear up to your Willpower yards away. Any enemies Engaged by you on your disappearance or reappearance gain the Surprised Condition.", 8, "Willpower yards", "You", "Instant",SpellLore.Ulgu),
             new(parent, "Shroud of Invisibility","You wrap the target in a shroud of Ulgu . The Target becomes invisible and cannot be perceived by mundane senses. The spell will automatically fool anyone without the Second Sight Talent. Those with the Talent must pass a Challenging (+0) Perception Test to notice that someone is nearby, though they will not be able to pin down the precise location. They must dispel the Shroud of Invisibility to do so . You are still perceptible to the other senses, and the spell will come to an end if you bring attention to yourself by making large noises or attacking someone.", 8, "Touch", "1", "Willpower Bonus Rounds",SpellLore.Ulgu),
         };
-        return UlguSpells;
     }
 
     // Lore of Shyish
     private static List<Spell> GetAllShyishSpellsLocal(Character parent)
     {
-        var ShyishSpells = new List<Spell>
+        return new List<Spell>
         {
             new(parent, "Caress of Laniph","As you reach out your hand, it appears withered, even skeletal, drawing Shyish from your target’s corpus. This counts as a magic missile with a Damage of +6 that ignores Toughness Bonus and Armour Points. For every 2 Wounds inflicted, you may recover 1 Wound.", 7, "Touch", "Special", "Instant",SpellLore.Shyish),
             new(parent, "Dying Words","Touching the body of a recently departed soul (one that passed away within the last day), you call its soul back briefly. For the spell’s duration, you can communicate with the dead soul, though it cannot take any action other than talking. It is not compelled to answer you, but the dead do not lie.", 6, "Touch", "1", "Willpower Bonus Rounds",SpellLore.Shyish),
@@ -287,13 +280,12 @@ public class Spell : ICharacterElement, IAddable
             new(parent, "Steal Life","Thin strands of purple mist connect you briefly to your target, who wastes away before your very eyes. This counts as a magic missile with a Damage of +6 that ignores Armour Points and inflicts +1 Fatigued Condition. Further, you remove all Fatigued Conditions you currently suffer, and may heal yourself up to half the Wounds the target suffers, rounding up.", 7, "Willpower yards", "1", "Instant",SpellLore.Shyish),
             new(parent, "Swift Passing","Your touch brings the release of death to a single mortally wounded target. If you successfully touch a target with 0 wounds remaining and at least 2 Critical Wounds, death swiftly follows. Further, the target cannot be raised as Undead.", 6, "Touch", "Special", "Instant",SpellLore.Shyish),
         };
-        return ShyishSpells;
     }
 
     // Lore of Aqshy
     private static List<Spell> GetAllAqshySpellsLocal(Character parent)
     {
-        var AqshySpells = new List<Spell>
+        return new List<Spell>
         {
             new(parent, "Aqshy’s Aegis","You wrap yourself in a fiery cloak of Aqshy, which channels flame into the Aegis. You are completely immune to damage from non-magical fire, including the breath attacks of monsters, and ignore any Ablaze Conditions you receive. You receive the Ward (9+) Creature Trait (see page 343) against magical fire attacks including spells from the Lore of Fire.", 5, "You", "You", "Willpower Bonus rounds",SpellLore.Aqshy),
             new(parent, "Cauterise","Channelling Aqshy through your hands you lay them on an ally’s wounds. Immediately heal 1d10 Wounds and remove all Bleeding Conditions. Further, the wounds will not become infected. Targets without the Arcane Magic (Fire) Talent, must pass a Challenging (+0) Cool Test or scream in agony.. If Failed by –6 or more SL, the target gains the Unconscious Condition and is permanently scarred, waking up 1d10 hours later", 4, "Touch", "1", "Instant",SpellLore.Aqshy),
@@ -304,13 +296,12 @@ public class Spell : ICharacterElement, IAddable
             new(parent, "Flaming Sword of Rhuin","You wreathe a sword in magical flames. The weapon has Damage +6 and the Impact Quality (see page 298), and anyone struck by the blade gains +1 Ablaze Condition. If wielders do not possess the Arcane Magic (Bright) Talent, and they fumble an attack with the Flaming Sword, they gain +1 Ablaze Condition.", 8, "Willpower yards", "1", "Willpower Bonus rounds",SpellLore.Aqshy),
             new(parent, "Purge","You funnel intense flame to burn away the taint and corruption in an area. Anything flammable is set alight, and any creatures in the area takes +SL Ablaze conditions. If the location contains a Corrupting Influence, such as Dhar , warpstone, or a Chaostainted object, it too will smoulder and blacken, beginning to burn. This spell may be maintained in subsequent rounds by passing a Challenging (+0) Channelling Test. The precise time needed to eliminate the Corrupting Influence will be determined by your GM. As a rough guideline, a small quantity (smaller than an acorn) of warpstone, or a minor Chaos-tainted object may require 10–Willpower Bonus Rounds (minimum of 1 Round). A larger quantity of warpstone — fist-sized — or a more potent Chaos-tainted object may require double this. A powerful Chaos Artefact may take hours, or even longer… See page 182 for detail on Corrupting Influences.", 10, "Willpower yards", "AoE (Willpower Bonus yards)", "Willpower Bonus rounds",SpellLore.Aqshy),
         };
-        return AqshySpells;
     }
 
     // Lore of Ghur
     private static List<Spell> GetAllGhurSpellsLocal(Character parent)
     {
-        var GhurSpells = new List<Spell>
+        return new List<Spell>
         {
             new(parent, "Amber Talons","Your nails grow into wickedly sharp talons of crystal amber. Unarmed attacks made using Melee (Brawling) count as magical, have a Damage equal to your Willpower Bonus, and inflict +1 Bleeding Condition whenever they cause a loss of Wounds.", 6, "You", "You", "Willpower Bonus Rounds", SpellLore.Ghur),
             new(parent, "Beast Form","You infuse your very bones and flesh with Ghur , warping your body into that of a creature. When cast, select a new form from any of the Beasts of the Reikland section of the Bestiary (see page 314). Use the standard Traits for the creature. For every + 2 SL, you may include 1 of the included Optional Creature Trait. While in Beast Form, you look like a normal version of the creature, with amber and brown colouring. You may not speak, which means you cannot cast spells, or attempt to dispel.", 5, "You", "You", "Willpower minutes",SpellLore.Ghur),
@@ -321,14 +312,12 @@ public class Spell : ICharacterElement, IAddable
             new(parent, "The Amber Spear","You hurl a great spear of pure Ghur in a straight line. This is a magic missile with a Damage of +12. It strikes the first creature in its path, ignoring APs from armour made of leather and furs. If the target suffers any Wounds, also inflict +1 Bleeding Condition, after which the spear continues on its path, striking each target in the same manner, but at –1 Damage each time. If the spear fails to inflict any Wounds, its progress is stopped and the spell comes to an end. The Amber Spear only inflicts the minimum 1 Wound (see page 236) on the first target it strikes.", 8, "Willpower yards", "Special", "Instant",SpellLore.Ghur),
             new(parent, "Wyssan’s Wildform","You call on the wild power of Ghur to infuse you, surrendering to its savage delights. Gain the following Creature Traits (see page 338): Arboreal, Armour (2), Belligerent, Big, Bite (Strength Bonus +1), Fear (1), Fury, Magical, Weapon (Strength Bonus +2). While the spell is in place you are incapable of using any Language or Lore skills.", 8, "You", "You", "Willpower Bonus Rounds",SpellLore.Ghur),
         };
-
-        return GhurSpells;
     }
 
     // Lore of Tzeentch
     private static List<Spell> GetAllTzeentchSpellsLocal(Character parent)
     {
-        var TzeentchSpells = new List<Spell>
+        return new List<Spell>
         {
             new(parent, "Treason of Tzeentch", "You channel fine strands of traitorous mergings of the Winds of Magic directly into your target’s mind, twisting motivations, undermining desires, and fanning fires of discontent. The target can no longer use Talents, and doesn’t add Skill Advances when making Skill Tests, meaning the target only Tests against unmodified Characteristics.", 6, "Willpower yards", "1", "Willpower Bonus Rounds",SpellLore.Tzeentch),
             new(parent, "Boon of Tzeentch", "Your words, imbued with the labyrinthine prescience of the Changer of the Ways, twist your mind, granting you access to new arcane knowledge. Choose one Spell from any Lore (to ensure swift play, the GM may impose a nine second time limit). While Boon of Tzeentch is in effect, you may cast your new Spell as if you had memorised it, but may not record it in a Grimoire, Scroll, or similar. If you channel to cast the new Spell, you may use either Channelling (Dhar) or the Channelling Skill appropriate to the Lore the spell normally requires, should you possess it. If you suffer a miscast when channelling or casting this new Spell, the Boon of Tzeentch Spell quits your mind in disgust, and also erases itself from your grimoire should it have allowed itself to be recorded there.", 9, "You", "You", "Initiative Bonus days",SpellLore.Tzeentch),
@@ -346,15 +335,13 @@ public class Spell : ICharacterElement, IAddable
             new(parent, "Tzeentch’s Golden Aura", "This is one of the most straightforward and practical spells in a Tzeentch sorcerer’s arsenal. A swirling vortex of yellow fire is summoned out of the aethyr and wraps about the caster’s body, shielding them from incoming blows and missiles. Whilst the spell is in effect, the caster benefits from the Creature Trait Ward 9+.", 7, "You", "You", "Willpower Bonus Rounds",SpellLore.Tzeentch),
             new(parent, "Word of Tzeentch", "As your tongue forms the twisted sound-patterns of this blasphemous Spell, two voices seem to utter from your throat, in unholy and unnatural harmony with each other. Your words carry extra meaning for those affected by the Spell, though targets can never remember what was said. They are left with a haunting sense of foreboding, as if they have forgotten something very important about their own future. Living targets affected by the Spell must make an Opposed Intelligence Test with you. If the target loses, they gain 1 Stunned Condition, +1 additional Stunned Condition for each SL by which they lost. If they Fumble, they gain the Unconscious Condition, and +1 Corruption. Once all Conditions have been removed, targets affected must pass an Average (+20) Endurance Test, or gain +1 Corruption. Should they Fumble, they immediately gain 1 Mental Mutation, and may not take a Short-term Ambition for the next 1d10 weeks.", 7, "Strength Bonus Yards", "1", "Intelligence Bonus Rounds",SpellLore.Tzeentch),
         };
-
-        return TzeentchSpells;
     }
 
 
     // Lore of Dhar
     private static List<Spell> GetAllDharSpellsLocal(Character parent)
     {
-        var DharSpells = new List<Spell>
+        return new List<Spell>
         {
             new(parent, "Blast of Corruption", "You channel profane magic into an explosive blast of corruption. This is a magic missile with Damage +5 that targets everyone in the Area of Effect. Everyone affected by the spell must pass a Challenging (+0) Endurance Test, or gain 1 Corruption.", 8, "Willpower yards", "AoE (Willpower Bonus yards)", "Instant",SpellLore.Dhar),
             new(parent, "Bolt of Corruption", "You channel dark magic into a damaging bolt of corrosive power. This is a magic missile with a Damage of +6. Targets affected by the spell must pass a Challenging (+0) Endurance Test, or gain 1 Corruption.", 8, "Willpower yards", "1", "Instant",SpellLore.Dhar),
@@ -370,12 +357,11 @@ public class Spell : ICharacterElement, IAddable
             new(parent, "Manifest Lesser Daemon", "You channel a sickening flow of Dhar , briefly forcing a rent into the fabric of reality. A Lesser Daemon immediately manifests through the rent (see page 335 for two examples of this: a Bloodletter or a Daemonette). Perform an Opposed Channel (Dhar )/Willpower Test with the Daemon. If successful, the Daemon will respond to one command issued by you, quite literally, then vanish (assuming the command is completed before the Duration ends). If failed, the Daemon immediately attacks.", 8, "Willpower Bonus yards", "Special", "Willpower Bonus Rounds",SpellLore.Dhar),
             new(parent, "Octagram", "Daubing an octagram to the floor, and marking it with unholy symbols, you ward against all daemonic influence. Those with the Daemonic Creature Trait cannot enter or leave the octagram unless their Willpower is more than twice yours.", 10, "Touch", "AoE (maximum, Willpower Bonus yards across)", "Willpower minutes",SpellLore.Dhar),
         };
-        return DharSpells;
     }
 
     private static List<Spell> GetAllArcaneSpellsLoreLocal(Character parent, SpellLore lore)
     {
-        var Spells = new List<Spell>
+        return new List<Spell>
         {
             new(parent, "Aethyric Armour","You gain +1 Armour Point to all Hit Locations as you wrap yourself in a protective swathe of magic.",2,"You","You","Willpower Bonus Rounds",lore),
             new(parent, "Aethyric Arms","You create a weapon with a Damage equal to your Willpower Bonus.This may take any form, and so use any Melee Skill you may possess.The weapon counts as Magical.",2,"You","You","Willpower Bonus Rounds",lore),
@@ -401,12 +387,11 @@ public class Spell : ICharacterElement, IAddable
             new(parent, "Terrifying","You gain the Terror (1) Creature Trait (see page 191).",7,"You","You","Willpower Bonus Rounds",lore),
             new(parent, "Ward","You wrap yourself in protective magic, gaining the Ward (9+) Creature Trait(see page 343).",5,"You","You","Willpower Bonus Rounds",lore),
         };
-        return Spells;
     }
 
     public static List<Spell> GetAllPettySpellsLocal(Character parent)
     {
-        var PettySpells = new List<Spell>
+        return new List<Spell>
         {
             new(parent, "Animal Friend","You make friends with a creature that is smaller than you and possesses the Bestial Creature Trait. The animal trusts you completely and regards you as a friend.",0,"1 yard","1","1 Hour", SpellLore.Petty),
             new(parent, "Bearings","You sense the influx of the Winds of Magic from their source. You know which direction North is.",0,"You","You","Instant", SpellLore.Petty),
@@ -434,7 +419,6 @@ public class Spell : ICharacterElement, IAddable
             new(parent, "Twitch","You cause a small object to move, slightly. Something may fall from a shelf, or a book may slam its pages shut. If the object is held, the holder must pass an Average (+20) Dexterity Test or drop the object.",0,"Willpower Bonus yards","Special","Instant",SpellLore.Petty),
             new(parent, "Warning","You channel magic into an object, noticing immediately if it has been poisoned or trapped.",0,"1 yard","Special","Instant",SpellLore.Petty),
         };
-        return PettySpells;
     }
 
     public static List<Spell> Lookup(Character parent, string name)
