@@ -45,7 +45,7 @@ namespace WFRP_Character_Sheet.Pages.CharacterCreation
             this.Next?.Invoke();
         }
 
-        private void kd()
+        private void ShowFirstTalentGroup()
         {
             hc.ShowHover(tals[0]);
         }

@@ -177,8 +177,7 @@ namespace WFRP_Character_Sheet.Pages.SelectCharacter
         {
             Loading = false;
             CharacterPreviews.Clear();
-            var names = await FirebaseHandler.GetCharacterPreviews();
-            CharacterPreviews.AddRange(names);
+            CharacterPreviews.AddRange(await FirebaseHandler.GetCharacterPreviews());
         }
 
         void NewNewCharacter()
