@@ -1,7 +1,6 @@
 namespace WFRP_Character_Sheet;
 
-public static class SpellLoreExtensions
+public enum SpellLore
 {
-    public static readonly SpellLore[] SpellLores = { SpellLore.Hysh, SpellLore.Chamon, SpellLore.Ghyran, SpellLore.Azyr, SpellLore.Ulgu, SpellLore.Shyish, SpellLore.Aqshy, SpellLore.Ghur, SpellLore.Hedgecraft, SpellLore.Witchery, SpellLore.Dhar };
-    public static readonly SpellLore[] ChaosLores = { SpellLore.Nurgle, SpellLore.Slaanesh, SpellLore.Tzeentch };
+    Petty, Hysh, Chamon, Ghyran, Azyr, Ulgu, Shyish, Aqshy, Ghur, Hedgecraft, Witchery, Dhar, Nurgle, Slaanesh, Tzeentch
 }

@@ -547,7 +547,7 @@ namespace WFRP_Character_Sheet
 
             talentList.Add(new Talent(parent, "Fast Shot", "Ranged when making a Fast Shot", "Agility Bonus", "If you have a loaded ranged weapon, you can fire it outside the normal Initiative Order before any other combatant reacts in the following Round. You roll to hit using all the normal modifiers. Employing Fast Shot requires both your Action and Move for your upcoming turn, and these will count as having been spent when your next turn arrives. If two or more characters use Fast Shot, the character who has taken this Talent most goes first. If any characters have taken Fast Shot an equal number of times, both shots are fired simultaneously, and should both be handled at the same time.",
                 new Effects(), new Effects() { new Effect(false, false, "Ranged SpecialConditionsForBonusSL", "+0 SL when making a Fast Shot on success\n", "Fast Shot Test") }, new Effects(), source));
-            var TalentList = new string[]
+            var Enemies = new string[]
             {"Sigmarites",
             "Greenskins",
             "Vampires",
@@ -568,10 +568,10 @@ namespace WFRP_Character_Sheet
             "Road Wardens",
             "Intruders",
             "Everything"};
-            foreach(string Talent in TalentList)
+            foreach(string Enemy in Enemies)
             {
-                talentList.Add(new Talent(parent, "Fearless(" + Talent + ")", "Cool to oppose your "+Talent +"’s Intimidate, Fear, and Terror", "Willpower Bonus", "You are either brave enough or crazy enough that fear of certain enemies has become a distant memory. With a single Average (+20%) Cool Test, you may ignore any Intimidate, Fear, or Terror effects from the specified enemy when encountered. Typical enemies include Beastmen, Greenskins, Outlaws, Vampires, Watchmen, and Witches.",
-                new Effects(), new Effects() { new Effect(false, false, "Cool SpecialConditionsForBonusSL", "+0 SL to oppose your "+Talent +"’s Intimidate, Fear, and Terror on success\n", "Fearless(" + Talent + ") Test") }, new Effects(), source));
+                talentList.Add(new Talent(parent, "Fearless(" + Enemy + ")", "Cool to oppose your "+Enemy +"’s Intimidate, Fear, and Terror", "Willpower Bonus", "You are either brave enough or crazy enough that fear of certain enemies has become a distant memory. With a single Average (+20%) Cool Test, you may ignore any Intimidate, Fear, or Terror effects from the specified enemy when encountered. Typical enemies include Beastmen, Greenskins, Outlaws, Vampires, Watchmen, and Witches.",
+                new Effects(), new Effects() { new Effect(false, false, "Cool SpecialConditionsForBonusSL", "+0 SL to oppose your "+Enemy +"’s Intimidate, Fear, and Terror on success\n", "Fearless(" + Enemy + ") Test") }, new Effects(), source));
             }
             talentList.Add(new Talent(parent, "Feint", "Melee(Fencing) for Feints", "Weapon Skill Bonus", "You have trained how to make false attacks in close combat to fool your opponent. You may now make a Feint for your Action against any opponent using a weapon. This is resolved with an Opposed Melee (Fencing)/Melee Test. If you win, and you attack the same opponent before the end of the next Round, you may add the SL of your Feint to your attack roll.",
                 new Effects(), new Effects() { new Effect(false, false, "Melee Fencing SpecialConditionsForBonusSL", "+0 SL for Feints on success\n", "Feint Test") }, new Effects(), source));
@@ -609,7 +609,7 @@ namespace WFRP_Character_Sheet
             talentList.Add(new Talent(parent, "Hardy", "", "Toughness Bonus", "You gain a permanent addition to your Wounds, equal to your Toughness Bonus.If your Toughness Bonus should increase, then the number of Wounds Hardy provides also increases.",
                 new Effects(), new Effects(), new Effects() { new Effect(true, false, "MaxWoundsModifier", 0, "Hardy", new Evaluate("Truth $ GetCharacteristicBonus T $ 0")) }, source));
 
-            foreach (string Hatred in TalentList)
+            foreach (string Hatred in Enemies)
             {
                 talentList.Add(new Talent(parent, "Hatred(" + Hatred + ")", "Willpower (Resist " + Hatred + ")", "Willpower Bonus", "You are consumed with hatred for something in the Old World, as described on page 190. Each time you take this Talent you develop hatred for a new group(This could not be implemented with the current system, i recomend adding a note for every hated group). Examples you could take include: Beastmen, Greenskins, Monsters, Outlaws, Sigmarites, Undead, Witches.",
                 new Effects(), new Effects(), new Effects(), source));
@@ -972,7 +972,7 @@ namespace WFRP_Character_Sheet
             }
             if (secondaryString == "any")
             {
-                var returnList = TalentDictonary[attributeString].Values.ToList().Select(x => Json(x)).ToList();
+                var returnList = TalentDictonary[attributeString].Values.ToList().Select(x => Copy(x)).ToList();
                 returnList.ForEach(x => { x.Source = source; x.AddParent(parent); });
                 return returnList;
             }
@@ -983,7 +983,7 @@ namespace WFRP_Character_Sheet
                 foreach (string x in subSkillList)
                 {
                     var temp = TalentDictonary[attributeString][x.Trim()];
-                    temp = Json(temp);
+                    temp = Copy(temp);
                     temp.Source = source;
                     temp.AddParent(parent);
                     returnList.Add(temp);
@@ -1029,7 +1029,7 @@ namespace WFRP_Character_Sheet
             (100, Lookup(null, "Warrior Born"))
         };
 
-        internal static Talent Json(Talent s)
+        internal static Talent Copy(Talent s)
         {
             return JsonConvert.DeserializeObject<Talent>(JsonConvert.SerializeObject(s));
         }

@@ -467,7 +467,7 @@ public class Skill : IAddable, ICharacterElement, IAdvanceable
 
         if (specString == "any")
         {
-            var skills = SkillDictonary[name].Values.ToList().Select(x => gs(x)).ToList();
+            var skills = SkillDictonary[name].Values.ToList().Select(x => Copy(x)).ToList();
             skills.ForEach(x => { x.SourceName = source; x.AddParent(parent); });
             return skills;
         }
@@ -480,7 +480,7 @@ public class Skill : IAddable, ICharacterElement, IAdvanceable
         foreach (var spc in specalisations)
         {
             var sk = SkillDictonary[name][spc.Trim()];
-            sk = gs(sk);
+            sk = Copy(sk);
             sk.SourceName = source;
             sk.AddParent(parent);
             list.Add(sk);
@@ -566,7 +566,7 @@ public class Skill : IAddable, ICharacterElement, IAdvanceable
     /// </summary>
     /// <param name="s"></param>
     /// <returns></returns>
-    internal static Skill gs(Skill s) =>
+    internal static Skill Copy(Skill s) =>
         Newtonsoft.Json.JsonConvert
         .DeserializeObject<Skill>(Newtonsoft.Json.JsonConvert
         .SerializeObject(s));
